@@ -1,0 +1,38 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class TutorialTests : GameTest
+{
+    [Fact]
+    public void TutorialRunsFromTheHuntToTheUpgradeAndOpensGamePlay()
+    {
+        Load("MainMenu");
+        Tap("MainMenu.PlayGame");
+        Wait(2.1f);
+        Assert.Equal("Tutorial", SceneManager.GetActiveScene().name);
+        Assert.Equal("Walk up to the gazelle and attack it.", Text("TutorialHinttxt"));
+
+        Hunt("Gazelle");
+        Assert.Equal("Well done! Now eat it.", Text("TutorialHinttxt"));
+        WalkTo(Animal("Gazelle").transform, 0.5f);
+        Assert.True(Shown("EatButton"));
+        Tap("GameManager.Eat");
+        Wait(7);
+        Assert.Equal("Claim your quest reward.", Text("TutorialHinttxt"));
+
+        Tap("ClaimButton.Claim");
+        Wait(4);
+        Assert.Equal("You levelled up! Open the upgrades.", Text("TutorialHinttxt"));
+        Assert.Equal("2", Text("Leveltxt"));
+        Assert.Equal(1, PlayerPrefs.GetInt("PowerPoint"));
+
+        Tap("GameManager.CheetahStates");
+        Assert.Equal("Spend your power point on Health, Stamina or Power.", Text("TutorialHinttxt"));
+        Tap("CheetahPowerUpManager.Health");
+        Wait(1.1f);
+        Assert.Equal(1, PlayerPrefs.GetInt("Tutorial"));
+        Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
+        Assert.Equal(110, PlayerPrefs.GetInt("Health"));
+    }
+}
