@@ -19,6 +19,7 @@ namespace UnityEngine
         static readonly List<(Object obj, double at)> doomed = new List<(Object, double)>();
         static string pendingScene;
         static double fixedAccumulator;
+        static int frameCount;
 
         internal static bool Running;
         internal static string ActiveScene = "";
@@ -67,6 +68,7 @@ namespace UnityEngine
             LoadPending();
             float dt = FrameTime * Time.timeScale;
             GameTime += dt;
+            frameCount++;
             Time.deltaTimeField = dt;
             foreach (var mb in Behaviours().Where(b => !b.started).ToArray())
             {
@@ -83,7 +85,7 @@ namespace UnityEngine
             }
             foreach (var mb in Behaviours().Where(b => b.started).ToArray()) Send(mb, "Update");
             StepCoroutines();
-            foreach (var d in doomed.Where(d => d.at <= GameTime + 1e-9).ToArray())
+            foreach (var d in doomed.Where(d => d.at <= GameTime + 1e-4).ToArray())
             {
                 doomed.Remove(d);
                 DestroyNow(d.obj);
@@ -203,7 +205,7 @@ namespace UnityEngine
             {
                 if (co.done) continue;
                 if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { co.done = true; coroutines.Remove(co); continue; }
-                if (co.waitingFor != null ? !co.waitingFor.done : GameTime + 1e-9 < co.resumeAt) continue;
+                if (co.waitingFor != null ? !co.waitingFor.done : GameTime + 1e-4 < co.resumeAt || frameCount < co.resumeFrame) continue;
                 Advance(co);
             }
         }
@@ -220,9 +222,9 @@ namespace UnityEngine
                 if (!more) { co.stack.Pop(); continue; }
                 object current = co.stack.Peek().Current;
                 if (current is IEnumerator nested) { co.stack.Push(nested); continue; }
-                if (current is WaitForSeconds w) co.resumeAt = GameTime + w.seconds;
-                else if (current is Coroutine other) co.waitingFor = other;
-                else co.resumeAt = GameTime + 1e-6;
+                co.resumeFrame = frameCount + 1;
+                co.resumeAt = current is WaitForSeconds w ? GameTime + w.seconds : 0;
+                if (current is Coroutine other) co.waitingFor = other;
                 return;
             }
             co.done = true;

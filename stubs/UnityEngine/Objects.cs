@@ -154,6 +154,7 @@ namespace UnityEngine
         internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal double resumeAt;
+        internal int resumeFrame;
         internal Coroutine waitingFor;
         internal bool done;
     }

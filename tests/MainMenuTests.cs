@@ -1,0 +1,82 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityStandardAssets.Water;
+using Xunit;
+
+public class MainMenuTests : GameTest
+{
+    static string Sprite(string button) => Find(button).GetComponent<Image>().sprite?.name;
+
+    [Fact]
+    public void MenuStartRestoresTheSavedQuality()
+    {
+        Load("MainMenu", ("Quality", 2));
+        Assert.Equal(WaterQuality.Medium, Get<WaterBase>().waterQuality);
+        Assert.Equal(30, Get<Terrain>().detailObjectDistance);
+        Assert.Equal(0.3f, Get<Terrain>().detailObjectDensity);
+        Assert.Equal(350, Camera.main.farClipPlane);
+        Assert.Equal(0, QualitySettings.GetQualityLevel());
+        Assert.Equal("MediumOn", Sprite("MediumButton"));
+    }
+
+    [Fact]
+    public void QualitySettingAppliesAndSavesEachLevel()
+    {
+        Load("MainMenu");
+        Tap("MainMenu.QualitySetting", "1");
+        Assert.Equal(1, PlayerPrefs.GetInt("Quality"));
+        Assert.Equal(WaterQuality.High, Get<WaterBase>().waterQuality);
+        Assert.Equal(500, Camera.main.farClipPlane);
+        Assert.Equal(1, QualitySettings.GetQualityLevel());
+        Assert.Equal(new[] { "HighOn", "MediumOff", "LowOff" }, new[] { Sprite("HighButton"), Sprite("MediumButton"), Sprite("LowButton") });
+
+        Tap("MainMenu.QualitySetting", "0");
+        Assert.Equal(2, PlayerPrefs.GetInt("Quality"));
+        Assert.Equal(WaterQuality.Medium, Get<WaterBase>().waterQuality);
+        Assert.Equal(0, QualitySettings.GetQualityLevel());
+
+        Tap("MainMenu.QualitySetting", "2");
+        Assert.Equal(0, PlayerPrefs.GetInt("Quality"));
+        Assert.Equal(WaterQuality.Low, Get<WaterBase>().waterQuality);
+        Assert.Equal(2, QualitySettings.GetQualityLevel());
+        Assert.Equal("LowOn", Sprite("LowButton"));
+    }
+
+    [Fact]
+    public void PlayOpensGamePlayAfterAnInterstitialOnceTheTutorialIsDone()
+    {
+        Load("MainMenu", ("Tutorial", 1));
+        Tap("MainMenu.PlayGame");
+        Assert.True(Shown("Loading"));
+        Wait(2.1f);
+        Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
+        Assert.Contains("Ad 'video' played to the end", Log.ToString());
+    }
+
+    [Fact]
+    public void PlaySkipsTheInterstitialWhenAdsAreOffAndOpensTheTutorialFirst()
+    {
+        Load("MainMenu", ("Tutorial", 1), ("isAdsoff", 1));
+        Tap("MainMenu.PlayGame");
+        Wait(2.1f);
+        Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
+        Assert.DoesNotContain("played to the end", Log.ToString());
+
+        Load("MainMenu", ("Tutorial", 0), ("isAdsoff", 0));
+        Tap("MainMenu.PlayGame");
+        Wait(2.1f);
+        Assert.Equal("Tutorial", SceneManager.GetActiveScene().name);
+        Assert.DoesNotContain("played to the end", Log.ToString());
+    }
+
+    [Fact]
+    public void LinksOpenTheirPages()
+    {
+        Load("MainMenu");
+        Tap("MainMenu.MoreApps");
+        Tap("MainMenu.RateIt");
+        Assert.Contains("OpenURL: https://play.google.com/store/apps/developer?id=example", Log.ToString());
+        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.app", Log.ToString());
+    }
+}
