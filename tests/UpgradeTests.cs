@@ -1,0 +1,100 @@
+using UnityEngine;
+using UnityStandardAssets.Cameras;
+using Xunit;
+
+public class UpgradeTests : GameTest
+{
+    [Fact]
+    public void UpgradeScreenSpendsPointsOnStatsAndShowsAnimalsThenReturns()
+    {
+        Load("GamePlay", ("PowerPoint", 3));
+        Tap("GameManager.CheetahStates");
+        Assert.True(Shown("Loading"));
+        Assert.Contains("Ad 'video' played to the end", Log.ToString());
+        Assert.True(Shown("CheetahStatesPanel"));
+        Assert.Equal(("100", "3"), (Text("Healthtxt"), Text("PowerPointtxt")));
+        Assert.True(Shown("HealthUpButton"));
+
+        Tap("CheetahPowerUpManager.Health");
+        Tap("CheetahPowerUpManager.Stamina");
+        Tap("CheetahPowerUpManager.Power");
+        Assert.Equal((110, 110, 7, 0), (PlayerPrefs.GetInt("Health"), PlayerPrefs.GetInt("Stamina"), PlayerPrefs.GetInt("Power"), PlayerPrefs.GetInt("PowerPoint")));
+        Assert.Equal((110f, 110f, 7f), (Cheetah.MaxHealth, Cheetah.MaxStamina, Cheetah.AttackPower));
+        Assert.Equal(("+1", "+1", "+1"), (Text("HealthSpendTxt"), Text("StaminaSpendtxt"), Text("PowerSpendTxt")));
+        Assert.False(Shown("HealthUpButton"));
+
+        Tap("CheetahPowerUpManager.AnimalInfo");
+        Assert.Equal(("Gazelle", "1", "20", "2"), (Text("AnimalNametxt"), Text("AnimalLeveltxt"), Text("AnimalHealthtxt"), Text("AnimalPowertxt")));
+        Tap("CheetahPowerUpManager.AnimalsFunc", "3");
+        Assert.Equal(("Wolf", "15"), (Text("AnimalNametxt"), Text("AnimalPowertxt")));
+        Wait(5);
+        Assert.Equal(Find("Wolf").transform.Find("Cam").position, Camera.main.transform.root.position, new Vec(0.5f));
+
+        Tap("GameManager.CheetahStatesBack");
+        Assert.False(Shown("CheetahUpdates"));
+        Assert.True(Camera.main.transform.root.GetComponent<AutoCam>().enabled);
+        Assert.True(Shown("HUD"));
+    }
+
+    [Fact]
+    public void WithoutPointsTheScreenOpensWithoutAnAd()
+    {
+        Load("GamePlay");
+        Tap("GameManager.CheetahStates");
+        Assert.False(Shown("Loading"));
+        Assert.DoesNotContain("played to the end", Log.ToString());
+        Assert.False(Shown("HealthUpButton"));
+    }
+
+    [Fact]
+    public void SkinIsBoughtWhenCoinsAndBeefCoverItAndThenUsed()
+    {
+        Load("GamePlay", ("Coins", 5000), ("Beef", 10));
+        Tap("GameManager.CheetahStates");
+        Tap("CheetahPowerUpManager.SkinPanelStates");
+        Tap("CheetahPowerUpManager.CheetahSkinFunc", "1");
+        Assert.Equal(("3000", "4"), (Text("SkinCoinstxt"), Text("Skinbeeftxt")));
+        Assert.Equal("Skin1", Get<SkinManager>().CheetahSkin.mainTexture.name);
+        Tap("CheetahPowerUpManager.BuySkin");
+        Tap("CheetahPowerUpManager.BuyNo");
+        Assert.False(Shown("BuyPanel"));
+        Assert.Equal(0, PlayerPrefs.GetInt("UnlockSkin1"));
+
+        Tap("CheetahPowerUpManager.BuySkin");
+        Tap("CheetahPowerUpManager.BuyYes");
+        Assert.Equal((1, 2000, 6), (PlayerPrefs.GetInt("UnlockSkin1"), PlayerPrefs.GetInt("Coins"), PlayerPrefs.GetInt("Beef")));
+        Assert.True(Shown("UseButton"));
+        Assert.False(Find("Skin1Button").transform.GetChild(0).gameObject.activeSelf);
+        Tap("CheetahPowerUpManager.Use");
+        Assert.Equal(1, PlayerPrefs.GetInt("Skin"));
+        Assert.True(Shown("CurrentButton"));
+    }
+
+    [Fact]
+    public void SkinPriceGrowsWithItsIndexTakesTheVideoDiscountAndRefusesShortFunds()
+    {
+        Load("GamePlay", ("Coins", 5000), ("Beef", 7));
+        Tap("GameManager.CheetahStates");
+        Tap("CheetahPowerUpManager.SkinPanelStates");
+        Tap("CheetahPowerUpManager.CheetahSkinFunc", "3");
+        Assert.Equal(("10000", "8"), (Text("SkinCoinstxt"), Text("Skinbeeftxt")));
+        Assert.True(Shown("CantBuyButton"));
+        Assert.False(Shown("BuySkinButton"));
+
+        Tap("CheetahPowerUpManager.CheetahSkinFunc", "2");
+        Assert.Equal(("6000", "6"), (Text("SkinCoinstxt"), Text("Skinbeeftxt")));
+        Assert.True(Shown("CantBuyButton"));
+        Tap("RewardedAUnityAds.RewardedVideoOfferSkin");
+        Assert.Equal(("4800", "5"), (Text("SkinCoinstxt"), Text("Skinbeeftxt")));
+        Assert.True(Shown("BuySkinButton"));
+        Assert.True(Shown("SkinOffImage"));
+    }
+}
+
+class Vec : System.Collections.Generic.IEqualityComparer<Vector3>
+{
+    readonly float tolerance;
+    public Vec(float tolerance) { this.tolerance = tolerance; }
+    public bool Equals(Vector3 a, Vector3 b) => Vector3.Distance(a, b) <= tolerance;
+    public int GetHashCode(Vector3 v) => 0;
+}
