@@ -197,7 +197,7 @@ public static class Scenes
         var pyramidHandler = pyramid.Add<Pyramid_Handler>();
         pyramidHandler.OldBlackPanther = Obj("PantherCam", pyramid.T(), 0, 4, -8).T();
         pyramidHandler.Lightning = Sound("Thunder");
-        var fairy = Obj("Fairy", null, -6, 1.5f, 0, active: false);
+        var fairy = Obj("Fairy", null, -29, 1.5f, 3, active: false);
         fairy.Add<Rigidbody>();
         Box(fairy, 6, 3, true);
         var fairyScript = fairy.Add<Fairy>();
@@ -300,7 +300,7 @@ public static class Scenes
         var special = Obj("Special_Quest_Manager", managers).Add<Special_Quest_Manager>();
         special.FairyBall = fairy;
         special.FairyCameraTarget = Obj("FairyCam", fairy.T(), 0, 4, -8);
-        special.FairyStartPos = Obj("FairyStart", null, -6, 1.5f, 0);
+        special.FairyStartPos = Obj("FairyStart", null, -29, 1.5f, 3);
         special.InfoButton = Btn("InfoButton", controls, false).gameObject;
         special.TalkButton = Btn("TalkButton", controls, false).gameObject;
         special.AnimBackButton = Btn("AnimBackButton", canvas, false).gameObject;
