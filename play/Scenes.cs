@@ -324,7 +324,7 @@ public static class Scenes
         special.RewardClaimButton = Btn("RewardClaimButton", special.TalkPanel.T(), false).gameObject;
 
         var hints = Obj("TutorialInGameManager", managers).Add<TutorialInGameManager>();
-        hints.Emblem = Obj("EmblemCam", null, 30, 8, 30);
+        hints.Emblem = Obj("Emblem", null, 0, 8, 600);
         hints.Bear = Obj("BearCam", null, -20, 4, -6);
         hints.TutorialPanel = Ui("TutorialPanel", canvas, false);
         hints.Infotxt = Label("Infotxt", hints.TutorialPanel.T());
@@ -358,7 +358,7 @@ public static class Scenes
         ((RectTransform)map.innerMap.transform).sizeDelta = new Vector2(200, 200);
         map.markerGroup = Ui("MarkerGroup", map.innerMap.T()).Add<MarkerGroup>();
         map.mapArrow = Img("MapArrow", map.innerMap.T()).gameObject.Add<MapArrow>();
-        foreach (var marked in new[] { lion, treasure, pyramid, home, wings.gameObject, crown.gameObject })
+        foreach (var marked in new[] { lion, treasure, pyramid, home, wings.gameObject, crown.gameObject, hints.Emblem })
             marked.Add<MapMarker>().MarkerIcon = (RectTransform)Img(marked.name + "Marker", map.markerGroup.T()).transform;
         gm.MapController = map;
 

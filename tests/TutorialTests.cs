@@ -36,3 +36,18 @@ public class TutorialTests : GameTest
         Assert.Equal(110, PlayerPrefs.GetInt("Health"));
     }
 }
+
+public class TutorialHealthTests : GameTest
+{
+    [Fact]
+    public void HealthNeverDropsBelowTenInTheTutorialButDoesInGamePlay()
+    {
+        Load("Tutorial");
+        Cheetah.Damage(95);
+        Assert.Equal((10f, false), (Cheetah.Health, Cheetah.isDead));
+
+        Load("GamePlay");
+        Cheetah.Damage(95);
+        Assert.Equal((0f, true), (Cheetah.Health, Cheetah.isDead));
+    }
+}

@@ -58,9 +58,10 @@ namespace UnityEngine
             return obj;
         }
 
+        /// <summary>Runs frames for that many seconds of the player's time, whatever the time scale.</summary>
         public static void RunSeconds(float seconds)
         {
-            for (double end = GameTime + seconds - 1e-6; GameTime < end && !QuitRequested;) Frame();
+            for (int i = 0; i < Math.Round(seconds / FrameTime) && !QuitRequested; i++) Frame();
         }
 
         public static void Frame()

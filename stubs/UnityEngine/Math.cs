@@ -101,14 +101,17 @@ namespace UnityEngine
             return Euler(pitch, yaw, 0);
         }
 
+        // Unity's order is z, then x, then y, so the matrix is Ry * Rx * Rz.
         public Vector3 eulerAngles
         {
             get
             {
-                Vector3 f = this * Vector3.forward;
-                float yaw = (float)Math.Atan2(f.x, f.z) * Mathf.Rad2Deg;
-                float pitch = -(float)Math.Asin(Mathf.Clamp(f.y, -1, 1)) * Mathf.Rad2Deg;
-                return new Vector3((pitch + 360) % 360, (yaw + 360) % 360, 0);
+                float m02 = 2 * (x * z + w * y), m22 = 1 - 2 * (x * x + y * y), m12 = 2 * (y * z - w * x);
+                float m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z);
+                float pitch = (float)Math.Asin(Mathf.Clamp(-m12, -1, 1)) * Mathf.Rad2Deg;
+                float yaw = (float)Math.Atan2(m02, m22) * Mathf.Rad2Deg;
+                float roll = (float)Math.Atan2(m10, m11) * Mathf.Rad2Deg;
+                return new Vector3((pitch + 360) % 360, (yaw + 360) % 360, (roll + 360) % 360);
             }
         }
 
