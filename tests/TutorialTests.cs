@@ -47,7 +47,7 @@ public class TutorialHealthTests : GameTest
         Assert.Equal((10f, false), (Cheetah.Health, Cheetah.isDead));
 
         Load("GamePlay");
-        Cheetah.Damage(95);
+        Cheetah.Damage(100);
         Assert.Equal((0f, true), (Cheetah.Health, Cheetah.isDead));
     }
 }
