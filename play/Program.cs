@@ -112,6 +112,7 @@ public static class Host
     {
         if (!t.gameObject.activeInHierarchy) return;
         s.Append(new string(' ', 2 * depth)).Append(t.name);
+        if (t.localPosition != Vector3.zero) s.Append($" at ({t.localPosition.x:F0}, {t.localPosition.y:F0})");
         if (t.GetComponent<TextMeshProUGUI>() is TextMeshProUGUI tmp) s.Append($": \"{tmp.text}\"");
         if (t.GetComponent<Text>() is Text text) s.Append($": \"{text.text}\"");
         if (t.GetComponent<Slider>() is Slider slider) s.Append($": {slider.value:F0}/{slider.maxValue:F0}");
