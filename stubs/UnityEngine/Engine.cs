@@ -332,7 +332,6 @@ namespace UnityEngine
         internal static float deltaTimeField = Engine.FrameTime;
         public static float timeScale = 1f;
         public static float deltaTime => Engine.InFixedStep ? Engine.FrameTime : deltaTimeField;
-        public static float fixedDeltaTime => Engine.FrameTime;
         public static float time => (float)Engine.GameTime;
     }
 }

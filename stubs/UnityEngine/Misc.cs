@@ -27,7 +27,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => values[name] = value ? 1 : 0;
         public bool GetBool(string name) => values.TryGetValue(name, out var v) && v != 0;
         public void SetFloat(string name, float value) => values[name] = value;
-        public float GetFloat(string name) => values.TryGetValue(name, out var v) ? v : 0;
         public void Play(string stateName) => CurrentState = stateName;
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
@@ -158,19 +157,18 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly HashSet<string> buttonsDown = new HashSet<string>();
-        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0;
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
+        /// <summary>No key is held: the host has no keyboard keys, only the stick and Jump.</summary>
+        public static bool GetKey(KeyCode key) => false;
         public static bool GetButtonDown(string buttonName) => buttonsDown.Contains(buttonName);
 
         /// <summary>Host side: holds an axis at a value until it is set again.</summary>
         public static void SetAxis(string axisName, float value) => axes[axisName] = Mathf.Clamp(value, -1, 1);
         /// <summary>Host side: presses a button for the next frame.</summary>
         public static void PressButton(string buttonName) => buttonsDown.Add(buttonName);
-        public static void SetKey(KeyCode key, bool held) { if (held) keys.Add(key); else keys.Remove(key); }
 
         internal static void EndFrame() => buttonsDown.Clear();
-        internal static void Clear() { axes.Clear(); buttonsDown.Clear(); keys.Clear(); }
+        internal static void Clear() { axes.Clear(); buttonsDown.Clear(); }
     }
 }

@@ -175,7 +175,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) =>
             Engine.StartCoroutine(this, (IEnumerator)Engine.FindMessage(GetType(), methodName).Invoke(this, null), methodName);
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, methodName);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
         public static void print(object message) => Debug.Log(message);
 
         internal override void OnCloned() { awoken = false; started = false; }

@@ -26,32 +26,21 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
         public Transform transform => collider.transform;
-        public float distance { get; internal set; }
-        public Vector3 point { get; internal set; }
     }
-
-    public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public bool useGravity = true;
-        public bool isKinematic;
-        public float mass = 1f;
         internal Vector3 force;
 
-        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
-        {
-            if (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange) velocity += f / (mode == ForceMode.Impulse ? mass : 1);
-            else force += mode == ForceMode.Force ? f / mass : f;
-        }
+        /// <summary>A force on a body of unit mass, applied over the next physics step.</summary>
+        public void AddForce(Vector3 f) => force += f;
     }
 
     public static class Physics
@@ -65,9 +54,8 @@ namespace UnityEngine
         {
             foreach (var rb in Object.FindObjectsOfType<Rigidbody>())
             {
-                if (rb.isKinematic) continue;
                 Vector3 p = rb.transform.position;
-                if (rb.useGravity && (p.y > 0 || rb.velocity.y > 0)) rb.velocity.y -= Gravity * dt;
+                if (p.y > 0 || rb.velocity.y > 0) rb.velocity.y -= Gravity * dt;
                 rb.velocity += rb.force * dt;
                 rb.force = Vector3.zero;
                 p += rb.velocity * dt;
@@ -143,7 +131,7 @@ namespace UnityEngine
                 }
                 if (miss || inside || tMin > best) continue;
                 best = tMin;
-                hit = new RaycastHit { collider = c, distance = tMin, point = origin + d * tMin };
+                hit = new RaycastHit { collider = c };
             }
             return hit.collider != null;
         }

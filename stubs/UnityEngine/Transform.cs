@@ -52,7 +52,6 @@ namespace UnityEngine
 
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public void LookAt(Transform target) => LookAt(target.position);
         public void LookAt(Vector3 point)
@@ -61,9 +60,6 @@ namespace UnityEngine
             if (dir.sqrMagnitude > 1e-8f) rotation = Quaternion.LookRotation(dir);
         }
 
-        public void Rotate(float x, float y, float z) => localRot = localRot * Quaternion.Euler(x, y, z);
-        public void Rotate(Vector3 euler) => Rotate(euler.x, euler.y, euler.z);
-        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
         public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
 
         internal void CopyFrom(Transform other)

@@ -30,10 +30,9 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class Slider : MonoBehaviour
     {
-        float min, max = 1f, current;
-        public float minValue { get => min; set { min = value; this.value = current; } }
+        float max = 1f, current;
         public float maxValue { get => max; set { max = value; this.value = current; } }
-        public float value { get => current; set => current = Mathf.Clamp(value, min, max); }
+        public float value { get => current; set => current = Mathf.Clamp(value, 0, max); }
     }
 }
 
