@@ -23,7 +23,9 @@ public static class Host
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {
             if (line.Trim() == "quit") break;
-            string answer = Command(line);
+            string answer;
+            try { answer = Command(line); }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { answer = "Can't read that: " + line; }
             if (answer != "") Console.Write(answer.EndsWith("\n") ? answer : answer + "\n");
         }
         PlayerPrefs.Save();
@@ -112,7 +114,7 @@ public static class Host
     {
         if (!t.gameObject.activeInHierarchy) return;
         s.Append(new string(' ', 2 * depth)).Append(t.name);
-        if (t.localPosition != Vector3.zero) s.Append($" at ({t.localPosition.x:F0}, {t.localPosition.y:F0})");
+        if (t.localPosition != Vector3.zero) s.Append($" at ({Math.Round(t.localPosition.x) + 0.0}, {Math.Round(t.localPosition.y) + 0.0})");
         if (t.GetComponent<TextMeshProUGUI>() is TextMeshProUGUI tmp) s.Append($": \"{tmp.text}\"");
         if (t.GetComponent<Text>() is Text text) s.Append($": \"{text.text}\"");
         if (t.GetComponent<Slider>() is Slider slider) s.Append($": {slider.value:F0}/{slider.maxValue:F0}");
