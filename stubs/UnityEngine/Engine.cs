@@ -41,12 +41,10 @@ namespace UnityEngine
         /// <summary>Clears the world, time and input, as at a fresh start of the player.</summary>
         public static void Reset()
         {
-            foreach (var g in objects.ToArray()) g.destroyed = true;
-            objects = new List<GameObject>();
-            coroutines.Clear(); doomed.Clear();
+            ClearWorld();
             pendingScene = null; ActiveScene = ""; GameTime = 0; fixedAccumulator = 0;
             Time.timeScale = 1; QuitRequested = false; Running = false;
-            Input.Clear(); Physics.Clear(); PlayerPrefs.Unload(); QualitySettings.level = 0;
+            Input.Clear(); PlayerPrefs.Unload(); QualitySettings.level = 0;
         }
 
         /// <summary>Marks an object as an asset (a prefab): out of the scene, never awake.</summary>
@@ -101,16 +99,25 @@ namespace UnityEngine
             pendingScene = null;
             var key = builders.Keys.FirstOrDefault(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase));
             if (key == null) { Debug.LogError("Scene '" + name + "' couldn't be loaded: it is not registered."); return; }
-            foreach (var g in objects.ToArray()) g.destroyed = true;
-            foreach (var g in objects) foreach (var c in g.components) c.destroyed = true;
-            objects = new List<GameObject>();
-            coroutines.Clear(); doomed.Clear(); Physics.Clear();
+            ClearWorld();
             ActiveScene = key;
             Running = false;
             builders[key]();
             Running = true;
             foreach (var root in objects.Where(g => g.transform.parent == null).ToArray())
                 if (root.activeInHierarchy) Activate(root);
+        }
+
+        /// <summary>Removes the loaded scene's objects, with their coroutines, pending destroys and contacts.</summary>
+        static void ClearWorld()
+        {
+            foreach (var g in objects)
+            {
+                g.destroyed = true;
+                foreach (var c in g.components) c.destroyed = true;
+            }
+            objects = new List<GameObject>();
+            coroutines.Clear(); doomed.Clear(); Physics.Clear();
         }
 
         internal static IEnumerable<GameObject> SceneObjects() => objects.Where(g => !g.destroyed);
