@@ -69,12 +69,7 @@ namespace UnityEngine
             GameTime += dt;
             frameCount++;
             Time.deltaTimeField = dt;
-            foreach (var mb in Behaviours().Where(b => !b.started).ToArray())
-            {
-                if (mb.started || !mb.enabled || !mb.gameObject.activeInHierarchy) continue;
-                mb.started = true;
-                Send(mb, "Start");
-            }
+            foreach (var mb in Behaviours().Where(b => !b.started).ToArray()) Begin(mb);
             for (fixedAccumulator += dt; fixedAccumulator >= FrameTime - 1e-7; fixedAccumulator -= FrameTime)
             {
                 InFixedStep = true;
@@ -90,6 +85,14 @@ namespace UnityEngine
                 DestroyNow(d.obj);
             }
             Input.EndFrame();
+        }
+
+        /// <summary>Sends Start once, before the behaviour's first frame or physics message.</summary>
+        internal static void Begin(MonoBehaviour mb)
+        {
+            if (mb.started || !mb.enabled || mb.destroyed || !mb.gameObject.activeInHierarchy) return;
+            mb.started = true;
+            Send(mb, "Start");
         }
 
         static void LoadPending()
@@ -225,7 +228,7 @@ namespace UnityEngine
             {
                 bool more;
                 try { more = co.stack.Peek().MoveNext(); }
-                catch (Exception e) { Report(e); more = false; co.stack.Clear(); }
+                catch (Exception e) { Report(e); break; }
                 if (co.done) return;
                 if (!more) { co.stack.Pop(); continue; }
                 object current = co.stack.Peek().Current;

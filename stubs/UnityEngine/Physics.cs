@@ -101,9 +101,9 @@ namespace UnityEngine
         static void Pair(Collider a, Collider b, string message, Func<Collider, object> arg)
         {
             foreach (var mb in a.gameObject.components.OfType<MonoBehaviour>().Where(m => m.awoken).ToArray())
-                if (a.Live && b.Live) Engine.Send(mb, message, arg(b));
+                if (a.Live && b.Live) { Engine.Begin(mb); Engine.Send(mb, message, arg(b)); }
             foreach (var mb in b.gameObject.components.OfType<MonoBehaviour>().Where(m => m.awoken).ToArray())
-                if (a.Live && b.Live) Engine.Send(mb, message, arg(a));
+                if (a.Live && b.Live) { Engine.Begin(mb); Engine.Send(mb, message, arg(a)); }
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity)
