@@ -28,7 +28,7 @@ public class AdsHandler : MonoBehaviour
 
     public void LoadAd()
     {
-        if (Advertisement.IsReady(InterstitialPlacement))
+        if (PlayerPrefs.GetInt("isAdsoff") == 0 && Advertisement.IsReady(InterstitialPlacement))
         {
             Advertisement.Show(InterstitialPlacement);
         }

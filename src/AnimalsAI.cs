@@ -291,15 +291,14 @@ public class AnimalsAI : MonoBehaviour
 
 	public void NewTarget()
 	{
-		// Picks an index from 1 to pathTransforms.Length - 2; e.g. 5 waypoints give 6 transforms,
-		// so the index is 1 to 4.
-		CurrentNode = Random.Range(1, pathTransforms.Length -1);
+		// Picks any of the waypoints in nodes; e.g. 5 waypoints give an index from 0 to 4.
+		CurrentNode = Random.Range(0, nodes.Count);
 		target = nodes[CurrentNode].transform;
 	}
 
 	public void NewTarget(GameObject obj)
 	{
-		CurrentNode = Random.Range(1, pathTransforms.Length - 1);
+		CurrentNode = Random.Range(0, nodes.Count);
 		// Rolls again when it lands on the waypoint just reached, so the animal always heads for a
 		// different node.
 		if (obj == nodes[CurrentNode].gameObject)
@@ -401,7 +400,7 @@ public class AnimalsAI : MonoBehaviour
 	{
 		Eated = false;
 		AgentAI.enabled = true;
-		CurrentNode = Random.Range(1, pathTransforms.Length - 1);
+		CurrentNode = Random.Range(0, nodes.Count);
 		transform.position = nodes[CurrentNode].position;
 
 		Activities();
@@ -454,6 +453,7 @@ public class AnimalsAI : MonoBehaviour
 				GameManager.Instance.SpecialOffer.SetActive(false);
 			}
 			GameManager.Instance.AnimalHealthTxt.text = Health.ToString("f0") + "/" + MaxHealth.ToString("f0");
+			GameManager.Instance.AnimalHealthBar.maxValue = MaxHealth;
 			GameManager.Instance.AnimalHealthBar.value = Health;
 			GoogleAnalyticsV4.instance.LogScreen("Encounter " + gameObject.name);
 			LockOn.SetActive(true);

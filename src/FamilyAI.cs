@@ -206,12 +206,12 @@ public class FamilyAI : MonoBehaviour {
 	}
 
 	public	void NewTarget () {
-		CurrentNode = Random.Range (1, pathTransforms.Length - 1);
+		CurrentNode = Random.Range (0, nodes.Count);
 		target = nodes [CurrentNode].transform;
 	}
 
 	public	void NewTarget (GameObject obj) {
-		CurrentNode = Random.Range (1, pathTransforms.Length - 1);
+		CurrentNode = Random.Range (0, nodes.Count);
 		if (obj == nodes [CurrentNode].gameObject)
 			NewTarget (obj);
 		else

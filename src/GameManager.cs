@@ -253,7 +253,7 @@ public class GameManager : MonoBehaviour
         }
         else if (PlayerPrefs.GetInt("Quality") == 0)
         {
-            FindObjectOfType<WaterBase>().waterQuality = WaterQuality.VeryHigh;
+            FindObjectOfType<WaterBase>().waterQuality = WaterQuality.Low;
             Ground.detailObjectDistance = 20;
             Ground.detailObjectDensity = 0.1f;
             Camera.main.farClipPlane = 250;
@@ -385,6 +385,7 @@ public class GameManager : MonoBehaviour
 
         Controller.isDead = false;
         Controller.Health = 10;
+        Instance.PlayerHealthBar.value = Controller.Health;
         Instance.Healthtxt.text = Controller.Health.ToString("f0") + "/" + Controller.MaxHealth.ToString("f0");
         TutorialInGameManager.Instance.HealthTutorial.SetActive(true);
 
@@ -815,7 +816,7 @@ public class GameManager : MonoBehaviour
     {
         Rateit1.SetActive(false);
         Rateit3.SetActive(true);
-        Rateit3.SetActive(true);
+        Rateit2.SetActive(false);
     }
 
     public void RateIt2Ok()

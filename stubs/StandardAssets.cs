@@ -18,7 +18,7 @@ namespace UnityStandardAssets.Cameras
 
 namespace UnityStandardAssets.Water
 {
-    public enum WaterQuality { VeryHigh = 3, High = 2, Medium = 1, Low = 0 }
+    public enum WaterQuality { High = 2, Medium = 1, Low = 0 }
 
     public class WaterBase : MonoBehaviour
     {
