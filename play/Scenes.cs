@@ -6,6 +6,7 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.AI;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityStandardAssets.Cameras;
 using UnityStandardAssets.Water;
@@ -58,6 +59,15 @@ public static class Scenes
         return image;
     }
 
+    /// <summary>Wires the button's OnClick to the calls, as the inspector would.</summary>
+    static T On<T>(this T button, params UnityAction[] calls) where T : Component
+    {
+        foreach (var call in calls) button.GetComponent<Button>().onClick.AddListener(call);
+        return button;
+    }
+
+    static UnityAction Close(GameObject panel) => () => panel.SetActive(false);
+
     static Slider Bar(string name, Transform parent, bool active = true) => Ui(name, parent, active).Add<Slider>();
 
     static BoxCollider Box(GameObject go, float size, float height, bool trigger, float centerY = 0)
@@ -102,10 +112,12 @@ public static class Scenes
         menu.Ground = ground;
         menu.MoreAppsLink = "https://play.google.com/store/apps/developer?id=example";
         menu.RateItLink = "https://play.google.com/store/apps/details?id=com.example.app";
-        menu.GraphicButtons = new[] { "HighButton", "MediumButton", "LowButton" }
-            .Select(n => Btn(n, menu.T()).GetComponent<Button>()).ToArray();
+        menu.GraphicButtons = new[] { ("HighButton", 1), ("MediumButton", 0), ("LowButton", 2) }
+            .Select(b => Btn(b.Item1, menu.T()).On(() => menu.QualitySetting(b.Item2)).GetComponent<Button>()).ToArray();
         menu.GraphicButtonSprite = new[] { "HighOn", "MediumOn", "LowOn", "HighOff", "MediumOff", "LowOff" }.Select(Pic).ToArray();
-        Btn("PlayButton", menu.T());
+        Btn("PlayButton", menu.T()).On(menu.PlayGame);
+        Btn("MoreAppsButton", menu.T()).On(menu.MoreApps);
+        Btn("RateItButton", menu.T()).On(menu.RateIt);
     }
 
     // ---- GamePlay and Tutorial: one world ----
@@ -207,9 +219,15 @@ public static class Scenes
         var night = new[] { Obj("Moon", active: false), Obj("NightSky", active: false) };
 
         // Interface
+        var ads = Obj("RewardedAUnityAds", managers).Add<RewardedAUnityAds>();
+        var store = Obj("PurchasingScript", managers).Add<PurchasingScript>();
         var canvas = Ui("Canvas", null).T();
         var hud = Ui("HUD", canvas).T();
         var controls = Ui("Controls", canvas).T();
+        var shop = Ui("ShopPanel", canvas, false);
+        var products = new UnityAction[] { store.BuyMyProduct1, store.BuyMyProduct2, store.BuyMyProduct3, store.BuyMyProduct4, store.BuyMyProduct5, store.BuyMyProduct6, store.BuyMyProduct7 };
+        for (int i = 0; i < products.Length; i++) Btn("Product" + (i + 1) + "Button", shop.T()).On(products[i]);
+        Btn("CloseButton", shop.T()).On(Close(shop));
         var gm = Obj("GameManager", managers).Add<GameManager>();
         gm.gameObject.Add<AudioSource>();
         gm.MainCanvas = canvas.gameObject;
@@ -217,8 +235,10 @@ public static class Scenes
         gm.GUIGamplay = new[] { controls.gameObject };
         gm.PlayerHealthBar = Bar("HealthBar", hud);
         gm.Healthtxt = Label("Healthtxt", hud);
+        Btn("HealthVideoButton", hud).On(ads.RewardedVideoHealth);
         gm.StaminaBar = Bar("StaminaBar", hud);
         gm.Staminatxt = Label("Staminatxt", hud);
+        Btn("StaminaVideoButton", hud).On(ads.RewardedVideoStamina);
         gm.Levelbar = Ui("Levelbar", hud);
         gm.XpBar = Bar("XpBar", gm.Levelbar.T());
         gm.XpTxt = Label("XpTxt", gm.Levelbar.T());
@@ -234,22 +254,26 @@ public static class Scenes
         gm.Beeftxt = Label("Beeftxt", beefBar.T());
         gm.CoinsLerp = Img("CoinsIcon", coinsBar.T()).T();
         gm.BeefLerp = Img("BeefIcon", beefBar.T()).T();
-        gm.Shop = Btn("ShopButton", hud).gameObject;
-        gm.SpecialOffer = Btn("SpecialOfferButton", hud).gameObject;
+        Btn("CoinsVideoButton", coinsBar.T()).On(ads.RewardedVideoCoins);
+        Btn("BeefVideoButton", beefBar.T()).On(ads.RewardedVideoBeef);
+        gm.Shop = Btn("ShopButton", hud).On(() => shop.SetActive(true)).gameObject;
+        gm.SpecialOffer = Btn("SpecialOfferButton", hud).On(() => shop.SetActive(true)).gameObject;
+        Btn("PauseButton", hud).On(gm.PauseGame);
         gm.AnimalHealthBar = Bar("AnimalHealthBar", hud, false);
         gm.AnimalHealthTxt = Label("AnimalHealthTxt", gm.AnimalHealthBar.T());
         gm.AnimalImage = Img("AnimalImage", gm.AnimalHealthBar.T());
-        gm.RunButton = Btn("RunButton", controls);
+        gm.RunButton = Btn("RunButton", controls).On(gm.RunState);
         gm.RunButtonSprite = Pic("RunActive");
         gm.RunButton.sprite = Pic("Run");
-        gm.JumpButton = Btn("JumpButton", controls);
-        Btn("AttackButton", controls);
-        gm.DrinkButton = Btn("DrinkButton", controls);
-        gm.Eatbutton = Btn("EatButton", controls, false);
-        gm.PickUpButton = Btn("PickUpButton", controls, false);
-        gm.CallButton = Btn("CallButton", controls, false);
-        gm.TreasureBoxButton = Btn("TreasureBoxButton", controls, false).gameObject;
-        Btn("UpgradeButton", controls);
+        gm.JumpButton = Btn("JumpButton", controls).On(() => Input.PressButton("Jump"));
+        Btn("AttackButton", controls).On(gm.Attack);
+        gm.DrinkButton = Btn("DrinkButton", controls).On(gm.Drink);
+        gm.Eatbutton = Btn("EatButton", controls, false).On(gm.Eat);
+        gm.PickUpButton = Btn("PickUpButton", controls, false).On(gm.Pickup);
+        gm.CallButton = Btn("CallButton", controls, false).On(gm.Call);
+        var treasureButton = Btn("TreasureBoxButton", controls, false);
+        gm.TreasureBoxButton = treasureButton.gameObject;
+        Btn("UpgradeButton", controls).On(gm.CheetahStates);
         gm.JoyStick = Img("JoyStick", controls).gameObject;
         Img("Knob", gm.JoyStick.T());
         gm.CheetahMouth = Obj("Mouth", player.T(), 0, 0.8f, 1.2f).T();
@@ -268,18 +292,31 @@ public static class Scenes
         gm.popupbeef = Pop("PopBeef").Add<FloatingBeef>();
         gm.Loading = Ui("Loading", canvas, false);
         gm.PausePanel = Ui("PausePanel", canvas, false);
-        Anim(Ui("PauseMenu", gm.PausePanel.T(), false), "Show:0.5");
+        var pauseMenu = Ui("PauseMenu", gm.PausePanel.T(), false);
+        Anim(pauseMenu, "Show:0.5");
+        Btn("ResumeButton", pauseMenu.T()).On(gm.ResumeGame);
+        Btn("RestartButton", pauseMenu.T()).On(gm.Restart);
+        Btn("QuitButton", pauseMenu.T()).On(gm.Quit);
         gm.NoVideoPanel = Ui("NoVideoPanel", canvas, false);
         gm.StatusPanel = Ui("StatusPanel", canvas, false);
         Anim(gm.StatusPanel, "Show:3");
         gm.StatusPanel.Add<PanelAnimationHandler>();
         gm.Statustxt = Label("Statustxt", gm.StatusPanel.T());
-        gm.RevivePanel = Ui("RevivePanel", canvas, false);
         gm.DoubleCoinsPanel = Ui("DoubleCoinsPanel", canvas, false);
+        Btn("DoubleCoinsButton", gm.DoubleCoinsPanel.T()).On(ads.RewardedVideoCoinsDouble, Close(gm.DoubleCoinsPanel));
+        Btn("CloseButton", gm.DoubleCoinsPanel.T()).On(Close(gm.DoubleCoinsPanel));
         gm.Rateit1 = Ui("Rateit1", canvas, false);
+        Btn("YeahSureButton", gm.Rateit1.T()).On(gm.RateIt1YeahSure);
+        Btn("NotReallyButton", gm.Rateit1.T()).On(gm.RateIt1NotReallyAndRateit2No);
         gm.Rateit2 = Ui("Rateit2", canvas, false);
+        Btn("OkButton", gm.Rateit2.T()).On(gm.RateIt2Ok);
+        Btn("NoButton", gm.Rateit2.T()).On(gm.RateIt1NotReallyAndRateit2No);
         gm.Rateit3 = Ui("Rateit3", canvas, false);
+        Btn("YesButton", gm.Rateit3.T()).On(gm.RateIt3Yes);
+        Btn("SorryNoButton", gm.Rateit3.T()).On(gm.RateIt3NSorryNo);
         gm.BloodPanel = Ui("BloodPanel", canvas, false);
+        gm.RevivePanel = Ui("RevivePanel", gm.BloodPanel.T());
+        Btn("ReviveButton", gm.RevivePanel.T()).On(ads.RewardedVideoRevive);
         gm.Glow = Fx("Glow", gm.T());
         gm.Lightning = Fx("Lightning", gm.T());
         gm.HolySound = Sound("Holy");
@@ -294,26 +331,31 @@ public static class Scenes
         quests.timertxt = Label("QuestTimer", quests.QuestsPanel.T(), active: false);
         quests.QuestPrefab = QuestEntry();
         quests.Animals = new System.Collections.Generic.List<AnimalsAI> { null, gazelle, rabbit, boar, wolf, stag };
+        Btn("QuestsButton", hud).On(quests.QuestPop);
 
-        Upgrades(managers, gm.CheetahUpdates.T(), new[] { gazelle, rabbit, boar, wolf, stag }, player.T(), family);
+        Upgrades(managers, gm, ads, new[] { gazelle, rabbit, boar, wolf, stag }, player.T(), family);
 
         var special = Obj("Special_Quest_Manager", managers).Add<Special_Quest_Manager>();
         special.FairyBall = fairy;
         special.FairyCameraTarget = Obj("FairyCam", fairy.T(), 0, 4, -8);
         special.FairyStartPos = Obj("FairyStart", null, -29, 1.5f, 3);
-        special.InfoButton = Btn("InfoButton", controls, false).gameObject;
-        special.TalkButton = Btn("TalkButton", controls, false).gameObject;
-        special.AnimBackButton = Btn("AnimBackButton", canvas, false).gameObject;
+        special.InfoButton = Btn("InfoButton", controls, false).On(special.InfoShow).gameObject;
+        special.TalkButton = Btn("TalkButton", controls, false).On(special.Talk).gameObject;
+        special.AnimBackButton = Btn("AnimBackButton", canvas, false).On(special.RewardPreviewBack).gameObject;
+        treasureButton.On(special.Get_Treasure_Box_Reward);
         special.CoinsPanelBar = coinsBar;
         special.BeefPanelBar = beefBar;
         special.NotEnoughPanel = Ui("NotEnoughPanel", canvas, false);
+        Btn("CloseButton", special.NotEnoughPanel.T()).On(Close(special.NotEnoughPanel));
         special.InfoPanel = Ui("InfoPanel", canvas, false);
         special.InfoTxt = Label("InfoTxt", special.InfoPanel.T());
         special.ItemImage = Img("ItemImage", special.InfoPanel.T());
         special.CoinsPanel = Ui("ItemCoinsPanel", special.InfoPanel.T());
         special.Coinstxt = Label("ItemCoinstxt", special.CoinsPanel.T());
-        special.BuyButton = Btn("BuyButton", special.InfoPanel.T()).gameObject;
-        special.LocationPreviewButton = Btn("LocationPreviewButton", special.InfoPanel.T()).gameObject;
+        special.BuyButton = Btn("BuyButton", special.InfoPanel.T()).On(special.Buy).gameObject;
+        Btn("PreviewButton", special.InfoPanel.T()).On(special.RewardPreview);
+        special.LocationPreviewButton = Btn("LocationPreviewButton", special.InfoPanel.T()).On(special.RewardLocationPreview).gameObject;
+        Btn("InfoBackButton", special.InfoPanel.T()).On(special.BackInfo);
         special.CamTargetPurchased = Obj("ItemCam", null, 0, 6, -10).T();
         special.TalkPanel = Ui("TalkPanel", canvas, false);
         special.SQuesttxt = Label("SQuesttxt", special.TalkPanel.T());
@@ -321,7 +363,8 @@ public static class Scenes
         special.SpecialQuestDis = Label("SpecialQuestDis", special.TalkPanel.T());
         special.AnimalImage = Img("QuestAnimalImage", special.TalkPanel.T());
         special.RewardImage = Img("RewardImage", special.TalkPanel.T());
-        special.RewardClaimButton = Btn("RewardClaimButton", special.TalkPanel.T(), false).gameObject;
+        special.RewardClaimButton = Btn("RewardClaimButton", special.TalkPanel.T(), false).On(special.RewardClaimFunc).gameObject;
+        Btn("TalkBackButton", special.TalkPanel.T()).On(special.TalkBack);
 
         var hints = Obj("TutorialInGameManager", managers).Add<TutorialInGameManager>();
         hints.Emblem = Obj("Emblem", null, 0, 8, 600);
@@ -329,21 +372,25 @@ public static class Scenes
         hints.TutorialPanel = Ui("TutorialPanel", canvas, false);
         hints.Infotxt = Label("Infotxt", hints.TutorialPanel.T());
         hints.InfoImage = Img("InfoImage", hints.TutorialPanel.T());
-        hints.ActionButton = Btn("ActionButton", hints.TutorialPanel.T(), false).gameObject;
+        Btn("NextButton", hints.TutorialPanel.T()).On(hints.EmblemShow, Close(hints.TutorialPanel));
+        hints.ActionButton = Btn("ActionButton", hints.TutorialPanel.T(), false).On(Close(hints.TutorialPanel)).gameObject;
         hints.TutorialPanel2 = Ui("TutorialPanel2", canvas, false);
+        Btn("NextButton", hints.TutorialPanel2.T()).On(hints.BearShow, Close(hints.TutorialPanel2));
         hints.TutorialPanel3 = Ui("TutorialPanel3", canvas, false);
+        Btn("NextButton", hints.TutorialPanel3.T()).On(hints.FamilySupportInfo, Close(hints.TutorialPanel3));
         hints.HealthTutorial = Ui("HealthTutorial", canvas, false);
+        Btn("CloseButton", hints.HealthTutorial.T()).On(Close(hints.HealthTutorial));
         hints.DayNightPanel = Ui("DayNightPanel", canvas, false);
+        Btn("DayNightVideoButton", hints.DayNightPanel.T()).On(ads.RewardedVideoDayNighte, Close(hints.DayNightPanel));
         hints.CoinsPanel = Ui("CoinsHintPanel", canvas, false);
         hints.HomePanel = Ui("HomePanel", canvas, false);
+        Btn("HomeVideoButton", hints.HomePanel.T()).On(ads.RewardedVideoHome, Close(hints.HomePanel));
         hints.HomeUpdateInfo = "Your home has been updated: visit it to meet your family.";
         hints.WelcomeFamilyInfo = "Welcome to the family! Buy members in the upgrade screen.";
         hints.FamilyInfo = "Your family will hunt with you: press Call beside an animal.";
         hints.HomeUpdateImage = Pic("HomeUpdate");
         hints.FamilySupportImage = Pic("FamilySupport");
 
-        Obj("RewardedAUnityAds", managers).Add<RewardedAUnityAds>();
-        Obj("PurchasingScript", managers).Add<PurchasingScript>();
         Obj("ShopManager", managers).Add<ShopManager>();
         var weather = Obj("WeatherHandler", managers).Add<WeatherHandler>();
         weather.DayObjects = day;
@@ -370,7 +417,7 @@ public static class Scenes
             guide.HuntInfo = "Walk up to the gazelle and attack it.";
             guide.EatInfo = "Well done! Now eat it.";
             guide.ClaimInfo = "Claim your quest reward.";
-            guide.UpgradeInfo = "You levelled up! Open the upgrades.";
+            guide.UpgradeInfo = "Quest complete! Now open the upgrades.";
             guide.SpendInfo = "Spend your power point on Health, Stamina or Power.";
         }
     }
@@ -459,20 +506,21 @@ public static class Scenes
         quest.AnimalCount = Label("AnimalCount", go.T());
         quest.Xptxt = Label("Xptxt", go.T());
         quest.Coinstxt = Label("Coinstxt", go.T());
-        quest.Claimbutton = Btn("ClaimButton", go.T(), false).gameObject;
-        quest.SkipButton = Btn("SkipButton", go.T()).gameObject;
+        quest.Claimbutton = Btn("ClaimButton", go.T(), false).On(quest.Claim).gameObject;
+        quest.SkipButton = Btn("SkipButton", go.T()).On(quest.RewardedSkip).gameObject;
         return quest;
     }
 
-    static void Upgrades(Transform managers, Transform screen, AnimalsAI[] animals, Transform player, GameObject[] family)
+    static void Upgrades(Transform managers, GameManager gm, RewardedAUnityAds ads, AnimalsAI[] animals, Transform player, GameObject[] family)
     {
+        var screen = gm.CheetahUpdates.T();
         var up = Obj("CheetahPowerUpManager", managers).Add<CheetahPowerUpManager>();
         up.CheetahPos = Obj("UpgradeCam", player, 0, 2, 4).T();
-        up.CheetahBtn = Btn("CheetahTab", screen).GetComponent<Button>();
-        up.AnimalsInfoBtn = Btn("AnimalsTab", screen).GetComponent<Button>();
-        up.SkinBtn = Btn("SkinTab", screen).GetComponent<Button>();
-        up.FamilyButton = Btn("FamilyTab", screen).GetComponent<Button>();
-        Btn("BackButton", screen);
+        up.CheetahBtn = Btn("CheetahTab", screen).On(up.CheetahInfo).GetComponent<Button>();
+        up.AnimalsInfoBtn = Btn("AnimalsTab", screen).On(up.AnimalInfo).GetComponent<Button>();
+        up.SkinBtn = Btn("SkinTab", screen).On(up.SkinPanelStates).GetComponent<Button>();
+        up.FamilyButton = Btn("FamilyTab", screen).On(up.FamilyPanelInfo).GetComponent<Button>();
+        Btn("BackButton", screen).On(gm.CheetahStatesBack);
 
         up.CheetahSatatesPanel = Ui("CheetahStatesPanel", screen);
         var stats = up.CheetahSatatesPanel.T();
@@ -484,11 +532,12 @@ public static class Scenes
         up.HealthSpendTxt = Label("HealthSpendTxt", stats);
         up.StaminaSpendtxt = Label("StaminaSpendtxt", stats);
         up.PowerSpendTxt = Label("PowerSpendTxt", stats);
-        up.UpdateButtons = new[] { "HealthUpButton", "StaminaUpButton", "PowerUpButton" }.Select(n => Btn(n, stats).gameObject).ToArray();
+        up.UpdateButtons = new[] { ("HealthUpButton", (UnityAction)up.Health), ("StaminaUpButton", up.Stamina), ("PowerUpButton", up.Power) }
+            .Select(b => Btn(b.Item1, stats).On(b.Item2).gameObject).ToArray();
 
         up.AnimalsPanels = Ui("AnimalsPanel", screen, false);
         up.AnimalBtn = Ui("AnimalButtons", up.AnimalsPanels.T());
-        foreach (var a in animals) Btn(a.name + "Button", up.AnimalBtn.T());
+        for (int i = 0; i < animals.Length; i++) { int animal = i; Btn(animals[i].name + "Button", up.AnimalBtn.T()).On(() => up.AnimalsFunc(animal)); }
         up.Animals = animals.Select(a => a.gameObject).ToArray();
         up.AnimalsStatesPanel = Ui("AnimalsStatesPanel", screen, false);
         up.AnimalNametxt = Label("AnimalNametxt", up.AnimalsStatesPanel.T());
@@ -498,7 +547,12 @@ public static class Scenes
 
         up.SkinPanel = Ui("SkinPanel", screen, false);
         up.SkinsButtons = Ui("SkinsButtons", up.SkinPanel.T());
-        for (int i = 0; i < 4; i++) Img("Lock", Btn("Skin" + i + "Button", up.SkinsButtons.T()).T());
+        for (int i = 0; i < 4; i++)
+        {
+            int skinIndex = i;
+            var button = Btn("Skin" + i + "Button", up.SkinsButtons.T()).On(() => up.CheetahSkinFunc(skinIndex));
+            if (i > 0) Img("Lock", button.T());
+        }
         up.SkinStatesPanel = Ui("SkinStatesPanel", screen, false);
         var skin = up.SkinStatesPanel.T();
         up.CoinsPanel = Ui("SkinCoinsPanel", skin);
@@ -507,14 +561,16 @@ public static class Scenes
         up.Skinbeeftxt = Label("Skinbeeftxt", up.BeefPanel.T());
         up.PlayerCoinstxt = Label("PlayerCoinstxt", skin);
         up.PlayerBeeftxt = Label("PlayerBeeftxt", skin);
-        up.Buybtn = Btn("BuySkinButton", skin, false).gameObject;
-        up.UseBtn = Btn("UseButton", skin, false).gameObject;
+        up.Buybtn = Btn("BuySkinButton", skin, false).On(up.BuySkin).gameObject;
+        up.UseBtn = Btn("UseButton", skin, false).On(up.Use).gameObject;
         up.CantBuyBtn = Btn("CantBuyButton", skin, false).gameObject;
         up.Currentbtn = Btn("CurrentButton", skin, false).gameObject;
         up.OfferImage = Img("SkinOffImage", skin, false).gameObject;
-        up.OfferPanel = Btn("SkinOfferButton", skin, false).gameObject;
+        up.OfferPanel = Btn("SkinOfferButton", skin, false).On(ads.RewardedVideoOfferSkin).gameObject;
         up.BuyPanel = Ui("BuyPanel", screen, false);
         Anim(up.BuyPanel, "PanelPop:0.5");
+        Btn("BuyYesButton", up.BuyPanel.T()).On(up.BuyYes);
+        Btn("BuyNoButton", up.BuyPanel.T()).On(up.BuyNo);
 
         var skins = Obj("SkinManager", managers).Add<SkinManager>();
         skins.CheetahSkin = new Material("CheetahSkin");
@@ -524,14 +580,14 @@ public static class Scenes
         var fm = Obj("FamilyManager", managers).Add<FamilyManager>();
         fm.Family = family;
         var entries = family.Select(f => Ui(f.name + "Entry", up.FamilyPanel.T()).T()).ToArray();
-        fm.BuyButtons = entries.Select(e => Btn("BuyButton", e, false).gameObject).ToArray();
+        fm.BuyButtons = entries.Select((e, i) => Btn("BuyButton", e, false).On(() => fm.Buy(i)).gameObject).ToArray();
         fm.CantBuyButtons = entries.Select(e => Btn("CantBuyButton", e, false).gameObject).ToArray();
         fm.PricePanels = entries.Select(e => Ui("PricePanel", e, false)).ToArray();
         fm.Coinstxt = fm.PricePanels.Select(p => Label("Coinstxt", p.T())).ToArray();
         fm.beeftxt = fm.PricePanels.Select(p => Label("Beeftxt", p.T())).ToArray();
         fm.UpdatePanels = entries.Select(e => Ui("UpdatePanel", e, false)).ToArray();
         fm.PowerTxt = fm.UpdatePanels.Select(p => Label("PowerTxt", p.T())).ToArray();
-        fm.OfferButtons = entries.Select(e => Btn("OfferButton", e, false).gameObject).ToArray();
+        fm.OfferButtons = entries.Select((e, i) => Btn("OfferButton", e, false).On(() => ads.RewardedVideoOfferFamily(i)).gameObject).ToArray();
         fm.OffImages = entries.Select(e => Img("OffImage", e, false).gameObject).ToArray();
     }
 }

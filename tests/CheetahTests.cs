@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityStandardAssets.Cameras;
+using UnityStandardAssets.Water;
 using Xunit;
 
 public class CheetahTests : GameTest
@@ -9,7 +9,7 @@ public class CheetahTests : GameTest
     public void HudShowsTheSavedStatsAndSkinAndQuality()
     {
         Load("GamePlay", ("Level", 3), ("Health", 120), ("Stamina", 110), ("Power", 9), ("PowerPoint", 2),
-            ("Coins", 700), ("Beef", 4), ("Xp", 50), ("Skin", 2), ("Quality", 1));
+            ("Coins", 700), ("Beef", 4), ("Xp", 50), ("Skin", 2), ("Quality", 0));
         Assert.Equal("3", Text("Leveltxt"));
         Assert.Equal("120/120", Text("Healthtxt"));
         Assert.Equal("110/110", Text("Staminatxt"));
@@ -19,8 +19,9 @@ public class CheetahTests : GameTest
         Assert.Equal("XP : 250 TO LEVEL UP", Text("XpTxt"));
         Assert.Equal((120f, 110f, 9f, 3), (Cheetah.Health, Cheetah.Stamina, Cheetah.AttackPower, Cheetah.Level));
         Assert.Equal("Skin2", Get<SkinManager>().CheetahSkin.mainTexture.name);
-        Assert.Equal(50, Get<Terrain>().detailObjectDistance);
-        Assert.Equal(1, QualitySettings.GetQualityLevel());
+        Assert.Equal(WaterQuality.Low, Get<WaterBase>().waterQuality);
+        Assert.Equal(20, Get<Terrain>().detailObjectDistance);
+        Assert.Equal(2, QualitySettings.GetQualityLevel());
         Assert.True(Shown("PowerUpAnim"));
     }
 
@@ -34,8 +35,9 @@ public class CheetahTests : GameTest
         Assert.InRange(p.z, -0.1f, 0.1f);
         Assert.InRange(Cheetah.transform.forward.x, 0.99f, 1.01f);
 
-        Tap("GameManager.Drink");
-        Host.Command("hold 0 1 1");
+        Tap("DrinkButton");
+        Assert.Equal("The stick is not shown", Host.Command("hold 0 1 1"));
+        Wait(1);
         Assert.Equal(p, Cheetah.transform.position);
     }
 
@@ -43,7 +45,7 @@ public class CheetahTests : GameTest
     public void RunningDrainsStaminaUntilTheRunButtonIsDisabledThenItRefills()
     {
         Load("GamePlay");
-        Tap("GameManager.RunState");
+        Tap("RunButton");
         Assert.True(Cheetah.Run);
         Host.Command("hold 0 -1 1");
         Assert.InRange(Cheetah.transform.position.z, -12.5f, -11.5f);
@@ -65,18 +67,18 @@ public class CheetahTests : GameTest
     public void JumpCostsStaminaAndCoolsDownAndNeedsMoreThanTen()
     {
         Load("GamePlay");
-        Host.Command("jump");
+        Tap("JumpButton");
         Wait(0.1f);
         Assert.True(Cheetah.transform.position.y > 0.1f);
         Assert.InRange(Cheetah.Stamina, 90, 91);
         var button = Find("JumpButton");
-        Assert.False(button.GetComponent<Button>().interactable);
+        Assert.Equal("JumpButton can't be pressed now", Host.Tap("JumpButton"));
         Wait(12);
         Assert.True(button.GetComponent<Button>().interactable);
         Assert.Equal(0, Cheetah.transform.position.y);
 
         Cheetah.Stamina = 10;
-        Host.Command("jump");
+        Tap("JumpButton");
         Assert.Equal(10, Cheetah.Stamina);
         Assert.True(Popped("Not Enough Stamina"));
     }

@@ -7,8 +7,8 @@ public class FamilyTests : GameTest
 
     void OpenFamilyTab()
     {
-        Tap("GameManager.CheetahStates");
-        Tap("CheetahPowerUpManager.FamilyPanelInfo");
+        Tap("UpgradeButton");
+        Tap("FamilyTab");
     }
 
     [Fact]
@@ -18,17 +18,17 @@ public class FamilyTests : GameTest
         OpenFamilyTab();
         Assert.True(Family.BuyButtons[0].activeSelf);
         Assert.Equal("5000", Family.Coinstxt[0].text);
-        Tap("FamilyManager.Buy", "0");
+        Tap("BuyButton");
         var sister = Find("Sister").GetComponent<FamilyAI>();
         Assert.Equal((1000, 1, 1, 1), (PlayerPrefs.GetInt("Coins"), PlayerPrefs.GetInt("Beef"), PlayerPrefs.GetInt("Sister"), PlayerPrefs.GetInt("Family")));
         Assert.Equal("Contgratulation You Have Unlock A New Family Memebr", Text("Statustxt"));
         Assert.True(Family.CantBuyButtons[1].activeSelf);
-        Tap("GameManager.CheetahStatesBack");
+        Tap("BackButton");
 
         var gazelle = Animal("Gazelle");
         WalkTo(gazelle.transform, 2);
         Assert.True(Shown("CallButton"));
-        Tap("GameManager.Call");
+        Tap("CallButton");
         Assert.Equal(gazelle.transform, sister.target);
         Wait(8);
         Assert.True(gazelle.Health < 20);
@@ -46,14 +46,15 @@ public class FamilyTests : GameTest
 
         PlayerPrefs.SetInt("Coins", 5000);
         PlayerPrefs.SetInt("Beef", 3);
-        Family.FamilyInfo();
+        Tap("CheetahTab");
+        Tap("FamilyTab");
         Assert.True(Family.CantBuyButtons[0].activeSelf);
 
-        Tap("RewardedAUnityAds.RewardedVideoOfferFamily", "0");
+        Tap("OfferButton");
         Assert.Equal(("4000", "3"), (Family.Coinstxt[0].text, Family.beeftxt[0].text));
         Assert.True(Family.BuyButtons[0].activeSelf);
         Assert.Equal("5000", Family.Coinstxt[1].text);
-        Tap("FamilyManager.Buy", "0");
+        Tap("BuyButton");
         Assert.Equal((1000, 0), (PlayerPrefs.GetInt("Coins"), PlayerPrefs.GetInt("Beef")));
     }
 
@@ -63,8 +64,8 @@ public class FamilyTests : GameTest
         Load("GamePlay", ("PowerPoint", 2), ("Sister", 1), ("Family", 1), ("CubPower", 12), ("Cub", 1));
         var sister = Find("Sister").GetComponent<FamilyAI>();
         Assert.Null(Find("Brother"));
-        Tap("GameManager.CheetahStates");
-        Tap("CheetahPowerUpManager.Power");
+        Tap("UpgradeButton");
+        Tap("PowerUpButton");
         Assert.Equal(3, sister.AttackPower);
         Assert.Equal(3, PlayerPrefs.GetInt("SisterPower"));
         Assert.Equal(12, Find("Cub").GetComponent<FamilyAI>().AttackPower);

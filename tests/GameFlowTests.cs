@@ -10,23 +10,25 @@ public class GameFlowTests : GameTest
     public void PauseStopsTimeResumeRestartsItRestartReloadsAndQuitSaves()
     {
         Load("GamePlay", ("Coins", 70));
-        Tap("GameManager.PauseGame");
+        Tap("PauseButton");
         Assert.True(Shown("PauseMenu"));
         Host.Command("hold 0 -1 2");
         Assert.InRange(Cheetah.transform.position.z, -0.01f, 0);
-        Tap("GameManager.ResumeGame");
+        Tap("ResumeButton");
         Assert.False(Shown("PausePanel"));
         Host.Command("hold 0 -1 1");
         Assert.InRange(Cheetah.transform.position.z, -4.5f, -3.5f);
 
-        Tap("GameManager.Restart");
+        Tap("PauseButton");
+        Tap("RestartButton");
         Assert.True(Shown("Loading"));
         Wait(1.1f);
         Assert.Contains("Ad 'video' played to the end", Log.ToString());
         Assert.Equal(Vector3.zero, Cheetah.transform.position);
 
         PlayerPrefs.SetInt("Coins", 80);
-        Tap("GameManager.Quit");
+        Tap("PauseButton");
+        Tap("QuitButton");
         Assert.True(Engine.QuitRequested);
         Assert.Contains("Coins=80", File.ReadAllText(System.Environment.GetEnvironmentVariable("CHEETAH_PREFS")));
     }
@@ -35,24 +37,33 @@ public class GameFlowTests : GameTest
     public void RateItLeadsToTheStorePageOrIsDismissed()
     {
         Load("GamePlay");
-        for (int i = 0; i < 20 && !Shown("Rateit1"); i++)
-        {
-            Tap("GameManager.CheetahStates");
-            Tap("GameManager.CheetahStatesBack");
-        }
-        Assert.True(Shown("Rateit1"));
-        Tap("GameManager.RateIt1YeahSure");
+        AskForARating();
+        Tap("YeahSureButton");
+        Tap("NoButton");
+        Assert.False(Shown("Rateit2"));
+        Assert.True(Shown("Rateit3"));
+        Tap("SorryNoButton");
+        Assert.False(Shown("Rateit3") || Shown("Rateit1"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Rateit"));
+
+        AskForARating();
+        Tap("YeahSureButton");
         Assert.True(Shown("Rateit2"));
-        Tap("GameManager.RateIt2Ok");
+        Tap("OkButton");
         Assert.False(Shown("Rateit2"));
         Assert.Equal(1, PlayerPrefs.GetInt("Rateit"));
         Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.app", Log.ToString());
+    }
 
-        Get<GameManager>().Rateit1.SetActive(true);
-        Tap("GameManager.RateIt1NotReallyAndRateit2No");
-        Assert.True(Shown("Rateit3"));
-        Tap("GameManager.RateIt3NSorryNo");
-        Assert.False(Shown("Rateit3") || Shown("Rateit1"));
+    /// <summary>Opens and leaves the upgrade screen until the rate-it dialog comes up.</summary>
+    void AskForARating()
+    {
+        for (int i = 0; i < 20 && !Shown("Rateit1"); i++)
+        {
+            Tap("UpgradeButton");
+            Tap("BackButton");
+        }
+        Assert.True(Shown("Rateit1"));
     }
 
     [Fact]
@@ -60,19 +71,25 @@ public class GameFlowTests : GameTest
     {
         Load("GamePlay", ("Tutorial", 1), ("Coins", 5000), ("Beef", 4));
         Assert.Equal("Your home has been updated: visit it to meet your family.", Text("Infotxt"));
-        Tap("TutorialInGameManager.EmblemShow");
+        Tap("NextButton");
+        Assert.False(Shown("TutorialPanel"));
         Assert.True(Shown("TutorialPanel2"));
         Assert.Equal(Find("Emblem").transform.position, Camera.main.transform.root.position);
         Assert.False(Camera.main.transform.root.GetComponent<AutoCam>().enabled);
-        Tap("TutorialInGameManager.BearShow");
+        Tap("NextButton");
         Assert.True(Shown("TutorialPanel3"));
         Assert.Equal(Find("BearCam").transform.position, Camera.main.transform.root.position);
-        Tap("TutorialInGameManager.FamilySupportInfo");
+        Tap("NextButton");
         Assert.Equal(2, PlayerPrefs.GetInt("Tutorial"));
         Assert.Equal("Welcome to the family! Buy members in the upgrade screen.", Text("Infotxt"));
         Assert.True(Camera.main.transform.root.GetComponent<AutoCam>().enabled);
+        Tap("NextButton");
+        Assert.False(Shown("TutorialPanel"));
 
-        Tap("FamilyManager.Buy", "1");
+        Tap("UpgradeButton");
+        Tap("FamilyTab");
+        Tap("BuyButton", 2);
+        Assert.Equal(1, PlayerPrefs.GetInt("Brother"));
         Assert.Equal(3, PlayerPrefs.GetInt("Tutorial"));
         Assert.Equal("Your family will hunt with you: press Call beside an animal.", Text("Infotxt"));
         Assert.True(Shown("ActionButton"));
@@ -104,15 +121,16 @@ public class GameFlowTests : GameTest
     {
         Load("GamePlay", ("Tutorial", 1), ("PowerPoint", 1));
         Hunt("Rabbit");
-        Tap("GameManager.CheetahStates");
-        Tap("CheetahPowerUpManager.Health");
-        Tap("GameManager.CheetahStatesBack");
-        Tap("RewardedAUnityAds.RewardedVideoCoins");
-        Tap("GameManager.Quit");
+        Tap("UpgradeButton");
+        Tap("HealthUpButton");
+        Tap("BackButton");
+        Tap("CoinsVideoButton");
+        Tap("PauseButton");
+        Tap("QuitButton");
 
         Engine.Reset();
         Load("MainMenu");
-        Tap("MainMenu.PlayGame");
+        Tap("PlayButton");
         Wait(2.1f);
         Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
         Assert.Equal(("500", "110/110"), (Text("Coinstxt"), Text("Healthtxt")));

@@ -10,18 +10,22 @@ using Object = UnityEngine.Object;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Starts each test on a fresh world with its own saved preferences, and plays as a player would.</summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
     protected readonly StringBuilder Log = new StringBuilder();
 
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("CHEETAH_PREFS", Path.Combine(Path.GetTempPath(), "cheetah-test-" + Guid.NewGuid() + ".prefs"));
+        Environment.SetEnvironmentVariable("CHEETAH_NO_ADS", null);
         Engine.Reset();
         UnityEngine.Random.InitState(3);
         Engine.Log = s => Log.AppendLine(s);
         Scenes.Register();
     }
+
+    /// <summary>No script may throw while a job is played.</summary>
+    public void Dispose() => Assert.DoesNotContain("Exception", Log.ToString());
 
     protected void Load(string scene, params (string key, int value)[] saved)
     {
@@ -30,7 +34,8 @@ public abstract class GameTest
         Engine.Frame();
     }
 
-    protected void Tap(string target, string argument = null) => Assert.Equal("", Host.Tap(target, argument));
+    /// <summary>Presses the shown button as a player would; it must be there to press.</summary>
+    protected void Tap(string button, int nth = 1) => Assert.Equal("", Host.Tap(button, nth));
     protected static void Wait(float seconds) => Engine.RunSeconds(seconds);
     protected static GameObject Find(string name) => GameObject.Find(name);
     protected static bool Shown(string name) => Find(name) != null;
@@ -63,7 +68,7 @@ public abstract class GameTest
         for (int i = 0; i < 40 && !animal.isDead; i++)
         {
             WalkTo(animal.transform);
-            Tap("GameManager.Attack");
+            Tap("AttackButton");
             Wait(1);
         }
         Assert.True(animal.isDead, name + " should be dead");

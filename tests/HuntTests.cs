@@ -17,11 +17,12 @@ public class HuntTests : GameTest
         Assert.True(gazelle.LockOn.activeSelf);
         Assert.Equal("20/20", Text("AnimalHealthTxt"));
 
-        Tap("GameManager.Attack");
+        Tap("AttackButton");
         Assert.InRange(Cheetah.Stamina, 95, 95.2f);
         Wait(0.1f);
         Assert.Equal(15, gazelle.Health);
         Assert.Equal("15/20", Text("AnimalHealthTxt"));
+        Assert.Equal((15f, 20f), (Find("AnimalHealthBar").GetComponent<Slider>().value, Find("AnimalHealthBar").GetComponent<Slider>().maxValue));
 
         Hunt("Gazelle");
         Assert.False(Shown("AnimalHealthBar"));
@@ -30,7 +31,7 @@ public class HuntTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("Kill" + quest.QuestID));
 
         Wait(1);
-        Tap("GameManager.Attack");
+        Tap("AttackButton");
         Assert.True(Popped("Eat It"));
     }
 
@@ -40,7 +41,7 @@ public class HuntTests : GameTest
         Load("GamePlay");
         WalkTo(Animal("Gazelle").transform);
         Cheetah.Stamina = 10;
-        Tap("GameManager.Attack");
+        Tap("AttackButton");
         Assert.True(Popped("No Stamina"));
         Wait(0.5f);
         Assert.Equal(20, Animal("Gazelle").Health);
@@ -61,6 +62,7 @@ public class HuntTests : GameTest
         Wait(1);
         Assert.Equal(Get<GameManager>().FamilyCall.position, Cheetah.transform.position);
         Assert.Equal(10, Cheetah.Health);
+        Assert.Equal(10, Get<GameManager>().PlayerHealthBar.value);
         Assert.False(Cheetah.isDead);
         Assert.True(Shown("HealthTutorial"));
         Wait(3);
@@ -74,6 +76,7 @@ public class HuntTests : GameTest
         var rabbit = Animal("Rabbit");
         var waypoints = GameObject.Find("AIWayoints").GetComponentsInChildren<Transform>().Skip(1).ToArray();
         Assert.Contains(rabbit.target, waypoints);
+        Assert.Contains(waypoints[0], Object.FindObjectsOfType<AnimalsAI>().Select(a => a.target));
         Assert.True(rabbit.Walking || rabbit.Resting || rabbit.Eating);
         Vector3 start = rabbit.transform.position;
         rabbit.StateChangeTimer = 0.01f;
@@ -96,7 +99,7 @@ public class HuntTests : GameTest
         Cheetah.Health = 50;
         WalkTo(gazelle.transform, 0.5f);
         Assert.True(Shown("EatButton"));
-        Tap("GameManager.Eat");
+        Tap("EatButton");
         Assert.Equal("1", Text("Beeftxt"));
         Assert.False(Camera.main.transform.root.GetComponent<AutoCam>().enabled);
         Assert.True(Get<GameManager>().Animate);
@@ -119,7 +122,7 @@ public class HuntTests : GameTest
     {
         Load("GamePlay", ("Health", 100));
         Cheetah.Stamina = 50;
-        Tap("GameManager.Drink");
+        Tap("DrinkButton");
         Assert.False(Camera.main.transform.root.GetComponent<AutoCam>().enabled);
         Assert.False(Get<GameManager>().DrinkButton.GetComponent<Button>().interactable);
         Wait(3.1f);
@@ -136,7 +139,7 @@ public class HuntTests : GameTest
         var gazelle = Animal("Gazelle");
         WalkTo(gazelle.transform, 0.5f);
         Assert.True(Shown("PickUpButton"));
-        Tap("GameManager.Pickup");
+        Tap("PickUpButton");
         Wait(0.6f);
         var mouth = Get<GameManager>().CheetahMouth;
         Assert.Equal(mouth, gazelle.transform.parent);
@@ -144,7 +147,7 @@ public class HuntTests : GameTest
 
         Host.Command("hold 1 0 1");
         Assert.Equal(mouth.position, gazelle.transform.position);
-        Tap("GameManager.Pickup");
+        Tap("PickUpButton");
         Wait(0.6f);
         Assert.Equal(Get<GameManager>().Animals, gazelle.transform.parent);
         Assert.False(gazelle.InCheetahMouth);

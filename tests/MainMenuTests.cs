@@ -24,19 +24,19 @@ public class MainMenuTests : GameTest
     public void QualitySettingAppliesAndSavesEachLevel()
     {
         Load("MainMenu");
-        Tap("MainMenu.QualitySetting", "1");
+        Tap("HighButton");
         Assert.Equal(1, PlayerPrefs.GetInt("Quality"));
         Assert.Equal(WaterQuality.High, Get<WaterBase>().waterQuality);
         Assert.Equal(500, Camera.main.farClipPlane);
         Assert.Equal(1, QualitySettings.GetQualityLevel());
         Assert.Equal(new[] { "HighOn", "MediumOff", "LowOff" }, new[] { Sprite("HighButton"), Sprite("MediumButton"), Sprite("LowButton") });
 
-        Tap("MainMenu.QualitySetting", "0");
+        Tap("MediumButton");
         Assert.Equal(2, PlayerPrefs.GetInt("Quality"));
         Assert.Equal(WaterQuality.Medium, Get<WaterBase>().waterQuality);
         Assert.Equal(0, QualitySettings.GetQualityLevel());
 
-        Tap("MainMenu.QualitySetting", "2");
+        Tap("LowButton");
         Assert.Equal(0, PlayerPrefs.GetInt("Quality"));
         Assert.Equal(WaterQuality.Low, Get<WaterBase>().waterQuality);
         Assert.Equal(2, QualitySettings.GetQualityLevel());
@@ -47,7 +47,7 @@ public class MainMenuTests : GameTest
     public void PlayOpensGamePlayAfterAnInterstitialOnceTheTutorialIsDone()
     {
         Load("MainMenu", ("Tutorial", 1));
-        Tap("MainMenu.PlayGame");
+        Tap("PlayButton");
         Assert.True(Shown("Loading"));
         Wait(2.1f);
         Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
@@ -58,13 +58,13 @@ public class MainMenuTests : GameTest
     public void PlaySkipsTheInterstitialWhenAdsAreOffAndOpensTheTutorialFirst()
     {
         Load("MainMenu", ("Tutorial", 1), ("isAdsoff", 1));
-        Tap("MainMenu.PlayGame");
+        Tap("PlayButton");
         Wait(2.1f);
         Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
         Assert.DoesNotContain("played to the end", Log.ToString());
 
         Load("MainMenu", ("Tutorial", 0), ("isAdsoff", 0));
-        Tap("MainMenu.PlayGame");
+        Tap("PlayButton");
         Wait(2.1f);
         Assert.Equal("Tutorial", SceneManager.GetActiveScene().name);
         Assert.DoesNotContain("played to the end", Log.ToString());
@@ -74,8 +74,8 @@ public class MainMenuTests : GameTest
     public void LinksOpenTheirPages()
     {
         Load("MainMenu");
-        Tap("MainMenu.MoreApps");
-        Tap("MainMenu.RateIt");
+        Tap("MoreAppsButton");
+        Tap("RateItButton");
         Assert.Contains("OpenURL: https://play.google.com/store/apps/developer?id=example", Log.ToString());
         Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.app", Log.ToString());
     }

@@ -17,7 +17,8 @@ public class QuestTests : GameTest
 
         Hunt("Rabbit");
         Assert.True(Quest("Rabbit").Claimbutton.activeSelf);
-        Tap("ClaimButton.Claim");
+        Tap("ClaimButton");
+        Assert.Equal("ClaimButton can't be pressed now", Host.Tap("ClaimButton"));
         Wait(2);
         Assert.Equal(30, PlayerPrefs.GetInt("Coins"));
         Assert.Equal("30", Text("Coinstxt"));
@@ -32,7 +33,7 @@ public class QuestTests : GameTest
     {
         Load("GamePlay", ("Xp", 90));
         Hunt("Rabbit");
-        Tap("ClaimButton.Claim");
+        Tap("ClaimButton");
         Wait(3);
         Assert.Equal("2", Text("Leveltxt"));
         Assert.Equal(2, PlayerPrefs.GetInt("Level"));
@@ -47,7 +48,7 @@ public class QuestTests : GameTest
     {
         Load("GamePlay", ("Quest1", 1), ("Count1", 1), ("Kill1", 1), ("FirstTime", 1));
         Assert.Equal("Gazelle", Entries.Single().AnimalName);
-        Tap("ClaimButton.Claim");
+        Tap("ClaimButton");
         Wait(5);
         Assert.StartsWith("NEW QUESTS WILL BE AVAILABLE IN : 0:", Text("QuestTimer"));
         Wait(27);
@@ -69,12 +70,12 @@ public class QuestTests : GameTest
     {
         Load("GamePlay");
         var panel = Get<QuestsManager>().QuestsPanel.GetComponent<Animator>();
-        Tap("QuestsManager.QuestPop");
+        Tap("QuestsButton");
         Assert.False(panel.GetBool("Show"));
-        Tap("QuestsManager.QuestPop");
+        Tap("QuestsButton");
         Assert.True(panel.GetBool("Show"));
 
-        Tap("SkipButton.RewardedSkip");
+        Tap("SkipButton");
         Wait(0.1f);
         Assert.Equal("Rabbit", Entries.Single().AnimalName);
         Assert.Equal(0, PlayerPrefs.GetInt("Quest1"));

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -12,7 +11,10 @@ public class ShopTests : GameTest
     public void StoreAnswersUnpaidSoNothingIsGranted()
     {
         Load("GamePlay", ("Coins", 10));
-        for (int i = 1; i <= 7; i++) Tap("PurchasingScript.BuyMyProduct" + i);
+        Tap("ShopButton");
+        for (int i = 1; i <= 7; i++) Tap("Product" + i + "Button");
+        Tap("CloseButton");
+        Assert.False(Shown("ShopPanel"));
         Wait(1);
         Assert.Contains("OnPurchaseFailed: FAIL. Product: '5k_pack', PurchaseFailureReason: PaymentDeclined", Log.ToString());
         Assert.Contains("OnPurchaseFailed: FAIL. Product: 'skins_pack'", Log.ToString());
@@ -37,43 +39,50 @@ public class ShopTests : GameTest
     [Fact]
     public void RewardedVideosGiveTheirRewards()
     {
-        Load("GamePlay", ("Coins", 100));
+        Load("GamePlay", ("Coins", 100), ("Quest2", 2), ("Count2", 1), ("Kill2", 1));
         Cheetah.Health = 40;
         Cheetah.Stamina = 40;
-        Tap("RewardedAUnityAds.RewardedVideoHealth");
-        Tap("RewardedAUnityAds.RewardedVideoStamina");
-        Tap("RewardedAUnityAds.RewardedVideoCoins");
-        Tap("RewardedAUnityAds.RewardedVideoBeef");
+        Tap("HealthVideoButton");
+        Tap("StaminaVideoButton");
+        Tap("CoinsVideoButton");
+        Tap("BeefVideoButton");
         Assert.Equal((600, 1), (PlayerPrefs.GetInt("Coins"), PlayerPrefs.GetInt("Beef")));
         Assert.Equal(("600", "1"), (Text("Coinstxt"), Text("Beeftxt")));
         Wait(8);
         Assert.InRange(Cheetah.Health, 100, 100.2f);
         Assert.InRange(Cheetah.Stamina, 100, 100.5f);
 
-        Get<RewardedAUnityAds>().CompletedQuestCoins = 50;
-        Tap("RewardedAUnityAds.RewardedVideoCoinsDouble");
-        Assert.Equal(650, PlayerPrefs.GetInt("Coins"));
+        Tap("ClaimButton");
+        Wait(1);
+        Tap("DoubleCoinsButton");
+        Assert.Equal(660, PlayerPrefs.GetInt("Coins"));
+        Assert.False(Shown("DoubleCoinsPanel"));
+    }
 
-        Tap("RewardedAUnityAds.RewardedVideoDayNighte");
-        Assert.False(Shown("Sun"));
-        Assert.True(Shown("Moon") && Shown("NightSky"));
-        Tap("RewardedAUnityAds.RewardedVideoDayNighte");
+    [Fact]
+    public void DayNightVideoTurnsDayToNight()
+    {
+        Load("GamePlay");
         Assert.True(Shown("Sun") && Shown("DaySky"));
-        Assert.False(Shown("Moon"));
+        Tap("DayNightVideoButton");
+        Assert.False(Shown("Sun") || Shown("DayNightPanel"));
+        Assert.True(Shown("Moon") && Shown("NightSky"));
     }
 
     [Fact]
     public void ReviveAndHomeVideos()
     {
+        UnityEngine.Random.InitState(1);
         Load("GamePlay");
-        Cheetah.Health = 0;
-        Cheetah.isDead = true;
-        Tap("RewardedAUnityAds.RewardedVideoRevive");
-        Assert.False(Cheetah.isDead);
+        WalkTo(Find("Wolf").transform);
+        for (int i = 0; i < 100 && !Shown("ReviveButton"); i++) Wait(0.1f);
+        Tap("ReviveButton");
         Assert.Equal("100/100", Text("Healthtxt"));
+        Wait(3);
+        Assert.NotEqual(Get<GameManager>().FamilyCall.position, Cheetah.transform.position);
 
         Host.Command("hold 1 0 1");
-        Tap("RewardedAUnityAds.RewardedVideoHome");
+        Tap("HomeVideoButton");
         Wait(2.1f);
         Assert.Equal(Vector3.zero, Cheetah.transform.position);
         Assert.Equal("GamePlay", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
@@ -82,9 +91,9 @@ public class ShopTests : GameTest
     [Fact]
     public void WithoutAReadyVideoTheNoVideoPanelShowsAndNothingIsGiven()
     {
+        System.Environment.SetEnvironmentVariable("CHEETAH_NO_ADS", "1");
         Load("GamePlay", ("Coins", 100));
-        Advertisement.Initialize("");
-        Tap("RewardedAUnityAds.RewardedVideoCoins");
+        Tap("CoinsVideoButton");
         Assert.True(Shown("NoVideoPanel"));
         Assert.Equal(100, PlayerPrefs.GetInt("Coins"));
         Wait(1.1f);

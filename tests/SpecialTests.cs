@@ -13,24 +13,23 @@ public class SpecialTests : GameTest
         for (int i = 0; i < 100 && gazelle.isDead; i++) Wait(0.2f);
         Hunt("Gazelle");
         WalkTo(gazelle.transform, 0.5f);
-        Tap("GameManager.Pickup");
+        Tap("PickUpButton");
         Wait(0.6f);
         WalkTo(Lion, 2);
-        Tap("GameManager.Pickup");
+        Tap("PickUpButton");
         Wait(6);
     }
 
     [Fact]
     public void LionEatsTheGazellesItAsksForThenGivesItsReward()
     {
-        UnityEngine.Random.InitState(1);
         Load("GamePlay");
         WalkTo(Lion, 2);
         Assert.True(Shown("TalkButton"));
-        Tap("Special_Quest_Manager.Talk");
+        Tap("TalkButton");
         Assert.Equal(("Quest 1/1", "Bring 0/3"), (Text("SQuesttxt"), Text("CurrentQuesttxt")));
         Assert.Equal("Gazelle", Find("QuestAnimalImage").GetComponent<Image>().sprite.name);
-        Tap("Special_Quest_Manager.TalkBack");
+        Tap("TalkBackButton");
 
         BringGazelleToTheLion();
         Assert.Equal(1, PlayerPrefs.GetInt("LionCurrentAnimalCount"));
@@ -39,10 +38,12 @@ public class SpecialTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("LionCurrentQuest"));
         Assert.Equal("ALL QUEST COMPLETE", Text("Statustxt"));
 
-        Tap("Special_Quest_Manager.Talk");
+        Host.Command("hold 0 -1 2");
+        WalkTo(Lion, 2);
+        Tap("TalkButton");
         Assert.Equal("All Done", Text("CurrentQuesttxt"));
         Assert.True(Shown("RewardClaimButton"));
-        Tap("Special_Quest_Manager.RewardClaimFunc");
+        Tap("RewardClaimButton");
         Assert.True(Find("Wings").transform.Find("RewardItem").gameObject.activeSelf);
         Assert.Equal((1, 1), (PlayerPrefs.GetInt("Wings"), PlayerPrefs.GetInt("LionRewardClaim")));
         Assert.False(Find("WingsItem").GetComponent<MeshRenderer>().enabled);
@@ -55,10 +56,10 @@ public class SpecialTests : GameTest
         var rabbit = Animal("Rabbit");
         Hunt("Rabbit");
         WalkTo(rabbit.transform, 0.5f);
-        Tap("GameManager.Pickup");
+        Tap("PickUpButton");
         Wait(0.6f);
         WalkTo(Lion, 2);
-        Tap("GameManager.Pickup");
+        Tap("PickUpButton");
         Wait(6);
         Assert.True(Popped("This is not What i asked for but Thanks"));
         Assert.Equal(0, PlayerPrefs.GetInt("LionCurrentAnimalCount"));
@@ -70,16 +71,17 @@ public class SpecialTests : GameTest
         Load("GamePlay", ("Coins", 999));
         WalkTo(Find("CrownItem").transform);
         Assert.True(Shown("InfoButton"));
-        Tap("Special_Quest_Manager.InfoShow");
+        Tap("InfoButton");
         Assert.Equal(("The crown of the savannah", "1000"), (Text("InfoTxt"), Text("ItemCoinstxt")));
         Assert.True(Shown("BuyButton"));
         Assert.False(Shown("LocationPreviewButton"));
-        Tap("Special_Quest_Manager.Buy");
+        Tap("BuyButton");
         Assert.True(Shown("NotEnoughPanel"));
         Assert.Equal(0, PlayerPrefs.GetInt("Crown"));
+        Tap("CloseButton");
 
         PlayerPrefs.SetInt("Coins", 1500);
-        Tap("Special_Quest_Manager.Buy");
+        Tap("BuyButton");
         Assert.Equal((500, 1), (PlayerPrefs.GetInt("Coins"), PlayerPrefs.GetInt("Crown")));
         Assert.True(Find("Crown").transform.Find("RewardItem").gameObject.activeSelf);
         Assert.False(Shown("HUD"));
@@ -94,16 +96,16 @@ public class SpecialTests : GameTest
     {
         Load("GamePlay");
         WalkTo(Find("WingsItem").transform);
-        Tap("Special_Quest_Manager.InfoShow");
+        Tap("InfoButton");
         Assert.True(Shown("LocationPreviewButton"));
-        Tap("Special_Quest_Manager.RewardPreview");
+        Tap("PreviewButton");
         Assert.True(Find("Wings").transform.Find("RewardItem").gameObject.activeSelf);
         Assert.False(Shown("WingsItem"));
-        Tap("Special_Quest_Manager.RewardPreviewBack");
+        Tap("AnimBackButton");
         Assert.True(Shown("WingsItem"));
         Assert.False(Find("Wings").transform.Find("RewardItem").gameObject.activeSelf);
 
-        Tap("Special_Quest_Manager.RewardLocationPreview");
+        Tap("LocationPreviewButton");
         var fairy = Find("Fairy").transform;
         Assert.Equal(Find("FairyStart").transform.position.x, fairy.position.x);
         Wait(10.1f);
@@ -124,9 +126,9 @@ public class SpecialTests : GameTest
         Load("GamePlay");
         WalkTo(Find("TreasureBox").transform);
         Assert.True(Shown("TreasureBoxButton"));
-        Tap("Special_Quest_Manager.Get_Treasure_Box_Reward");
+        Tap("TreasureBoxButton");
         Assert.Equal((100, 1), (PlayerPrefs.GetInt("Coins"), PlayerPrefs.GetInt("TreasureBox")));
-        Assert.False(Shown("TreasureBoxButton"));
+        Assert.Equal("TreasureBoxButton is not shown", Host.Tap("TreasureBoxButton"));
         Wait(3);
         Assert.Equal("100", Text("Coinstxt"));
 

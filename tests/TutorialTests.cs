@@ -8,7 +8,7 @@ public class TutorialTests : GameTest
     public void TutorialRunsFromTheHuntToTheUpgradeAndOpensGamePlay()
     {
         Load("MainMenu");
-        Tap("MainMenu.PlayGame");
+        Tap("PlayButton");
         Wait(2.1f);
         Assert.Equal("Tutorial", SceneManager.GetActiveScene().name);
         Assert.Equal("Walk up to the gazelle and attack it.", Text("TutorialHinttxt"));
@@ -17,19 +17,19 @@ public class TutorialTests : GameTest
         Assert.Equal("Well done! Now eat it.", Text("TutorialHinttxt"));
         WalkTo(Animal("Gazelle").transform, 0.5f);
         Assert.True(Shown("EatButton"));
-        Tap("GameManager.Eat");
+        Tap("EatButton");
         Wait(7);
         Assert.Equal("Claim your quest reward.", Text("TutorialHinttxt"));
 
-        Tap("ClaimButton.Claim");
+        Tap("ClaimButton");
         Wait(4);
-        Assert.Equal("You levelled up! Open the upgrades.", Text("TutorialHinttxt"));
+        Assert.Equal("Quest complete! Now open the upgrades.", Text("TutorialHinttxt"));
         Assert.Equal("2", Text("Leveltxt"));
         Assert.Equal(1, PlayerPrefs.GetInt("PowerPoint"));
 
-        Tap("GameManager.CheetahStates");
+        Tap("UpgradeButton");
         Assert.Equal("Spend your power point on Health, Stamina or Power.", Text("TutorialHinttxt"));
-        Tap("CheetahPowerUpManager.Health");
+        Tap("HealthUpButton");
         Wait(1.1f);
         Assert.Equal(1, PlayerPrefs.GetInt("Tutorial"));
         Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);

@@ -326,6 +326,7 @@ namespace UnityEngine
                 {
                     var value = f.GetValue(c);
                     if (value is Object o && map.TryGetValue(o, out var mapped)) f.SetValue(c, mapped);
+                    else if (value is Events.UnityEvent calls) f.SetValue(c, calls.CopyFor(map));
                     else if (value is Object[] array)
                     {
                         var copy = (Object[])array.Clone();
