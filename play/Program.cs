@@ -63,12 +63,15 @@ public static class Host
     }
 
     /// <summary>Presses the Nth shown button of that name, in the order look lists them, as a
-    /// player would: its OnClick runs, then the frame.</summary>
+    /// player would: its OnClick runs, then the frame. A dialog's backdrop drawn after the button
+    /// (a later piece is drawn over an earlier one, a panel under its children) takes the press.</summary>
     public static string Tap(string name, int nth = 1)
     {
-        var button = Shown().Select(w => w.widget).Where(t => t.name == name).Select(t => t.GetComponent<Button>())
+        var shown = Shown().Select(w => w.widget).ToList();
+        var button = shown.Where(t => t.name == name).Select(t => t.GetComponent<Button>())
             .Where(b => b != null).Skip(nth - 1).FirstOrDefault();
         if (button == null) return name + " is not shown";
+        if (shown.Skip(shown.IndexOf(button.transform) + 1).Any(t => t.GetComponent<Backdrop>() != null)) return name + " is covered";
         if (!button.interactable) return name + " can't be pressed now";
         try { button.onClick.Invoke(); }
         catch (Exception e) { Engine.Report(e); }

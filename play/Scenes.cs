@@ -39,6 +39,14 @@ public static class Scenes
         return go;
     }
 
+    /// <summary>A hidden dialog whose full-screen backdrop takes every press beneath it.</summary>
+    static GameObject Dialog(string name, Transform parent)
+    {
+        var go = Ui(name, parent, false);
+        go.Add<Backdrop>();
+        return go;
+    }
+
     static Transform T(this GameObject go) => go.transform;
     static Transform T(this Component c) => c.transform;
     static T Add<T>(this GameObject go) where T : Component => go.AddComponent<T>();
@@ -108,7 +116,7 @@ public static class Scenes
 
         var canvas = Ui("Canvas", null).T();
         var menu = Ui("MainMenu", canvas).Add<MainMenu>();
-        menu.Loading = Ui("Loading", canvas, false);
+        menu.Loading = Dialog("Loading", canvas);
         menu.Ground = ground;
         menu.MoreAppsLink = "https://play.google.com/store/apps/developer?id=example";
         menu.RateItLink = "https://play.google.com/store/apps/details?id=com.example.app";
@@ -290,13 +298,6 @@ public static class Scenes
         gm.PopUptext = PopUpText();
         gm.popCoins = Pop("PopCoin").Add<FloatingCoins>();
         gm.popupbeef = Pop("PopBeef").Add<FloatingBeef>();
-        gm.Loading = Ui("Loading", canvas, false);
-        gm.PausePanel = Ui("PausePanel", canvas, false);
-        var pauseMenu = Ui("PauseMenu", gm.PausePanel.T(), false);
-        Anim(pauseMenu, "Show:0.5");
-        Btn("ResumeButton", pauseMenu.T()).On(gm.ResumeGame);
-        Btn("RestartButton", pauseMenu.T()).On(gm.Restart);
-        Btn("QuitButton", pauseMenu.T()).On(gm.Quit);
         gm.NoVideoPanel = Ui("NoVideoPanel", canvas, false);
         gm.StatusPanel = Ui("StatusPanel", canvas, false);
         Anim(gm.StatusPanel, "Show:3");
@@ -305,15 +306,6 @@ public static class Scenes
         gm.DoubleCoinsPanel = Ui("DoubleCoinsPanel", canvas, false);
         Btn("DoubleCoinsButton", gm.DoubleCoinsPanel.T()).On(ads.RewardedVideoCoinsDouble, Close(gm.DoubleCoinsPanel));
         Btn("CloseButton", gm.DoubleCoinsPanel.T()).On(Close(gm.DoubleCoinsPanel));
-        gm.Rateit1 = Ui("Rateit1", canvas, false);
-        Btn("YeahSureButton", gm.Rateit1.T()).On(gm.RateIt1YeahSure);
-        Btn("NotReallyButton", gm.Rateit1.T()).On(gm.RateIt1NotReallyAndRateit2No);
-        gm.Rateit2 = Ui("Rateit2", canvas, false);
-        Btn("OkButton", gm.Rateit2.T()).On(gm.RateIt2Ok);
-        Btn("NoButton", gm.Rateit2.T()).On(gm.RateIt1NotReallyAndRateit2No);
-        gm.Rateit3 = Ui("Rateit3", canvas, false);
-        Btn("YesButton", gm.Rateit3.T()).On(gm.RateIt3Yes);
-        Btn("SorryNoButton", gm.Rateit3.T()).On(gm.RateIt3NSorryNo);
         gm.BloodPanel = Ui("BloodPanel", canvas, false);
         gm.RevivePanel = Ui("RevivePanel", gm.BloodPanel.T());
         Btn("ReviveButton", gm.RevivePanel.T()).On(ads.RewardedVideoRevive);
@@ -345,8 +337,6 @@ public static class Scenes
         treasureButton.On(special.Get_Treasure_Box_Reward);
         special.CoinsPanelBar = coinsBar;
         special.BeefPanelBar = beefBar;
-        special.NotEnoughPanel = Ui("NotEnoughPanel", canvas, false);
-        Btn("CloseButton", special.NotEnoughPanel.T()).On(Close(special.NotEnoughPanel));
         special.InfoPanel = Ui("InfoPanel", canvas, false);
         special.InfoTxt = Label("InfoTxt", special.InfoPanel.T());
         special.ItemImage = Img("ItemImage", special.InfoPanel.T());
@@ -420,6 +410,26 @@ public static class Scenes
             guide.UpgradeInfo = "Quest complete! Now open the upgrades.";
             guide.SpendInfo = "Spend your power point on Health, Stamina or Power.";
         }
+
+        // Dialogs, drawn over the screens they open over
+        special.NotEnoughPanel = Dialog("NotEnoughPanel", canvas);
+        Btn("CloseButton", special.NotEnoughPanel.T()).On(Close(special.NotEnoughPanel));
+        gm.Rateit1 = Dialog("Rateit1", canvas);
+        Btn("YeahSureButton", gm.Rateit1.T()).On(gm.RateIt1YeahSure);
+        Btn("NotReallyButton", gm.Rateit1.T()).On(gm.RateIt1NotReallyAndRateit2No);
+        gm.Rateit2 = Dialog("Rateit2", canvas);
+        Btn("OkButton", gm.Rateit2.T()).On(gm.RateIt2Ok);
+        Btn("NoButton", gm.Rateit2.T()).On(gm.RateIt1NotReallyAndRateit2No);
+        gm.Rateit3 = Dialog("Rateit3", canvas);
+        Btn("YesButton", gm.Rateit3.T()).On(gm.RateIt3Yes);
+        Btn("SorryNoButton", gm.Rateit3.T()).On(gm.RateIt3NSorryNo);
+        gm.PausePanel = Dialog("PausePanel", canvas);
+        var pauseMenu = Ui("PauseMenu", gm.PausePanel.T(), false);
+        Anim(pauseMenu, "Show:0.5");
+        Btn("ResumeButton", pauseMenu.T()).On(gm.ResumeGame);
+        Btn("RestartButton", pauseMenu.T()).On(gm.Restart);
+        Btn("QuitButton", pauseMenu.T()).On(gm.Quit);
+        gm.Loading = Dialog("Loading", canvas);
     }
 
     static AnimalsAI Animal(string name, Transform parent, float x, float z, int level, float health, float power, int coins, int xp)
@@ -567,10 +577,6 @@ public static class Scenes
         up.Currentbtn = Btn("CurrentButton", skin, false).gameObject;
         up.OfferImage = Img("SkinOffImage", skin, false).gameObject;
         up.OfferPanel = Btn("SkinOfferButton", skin, false).On(ads.RewardedVideoOfferSkin).gameObject;
-        up.BuyPanel = Ui("BuyPanel", screen, false);
-        Anim(up.BuyPanel, "PanelPop:0.5");
-        Btn("BuyYesButton", up.BuyPanel.T()).On(up.BuyYes);
-        Btn("BuyNoButton", up.BuyPanel.T()).On(up.BuyNo);
 
         var skins = Obj("SkinManager", managers).Add<SkinManager>();
         skins.CheetahSkin = new Material("CheetahSkin");
@@ -589,5 +595,13 @@ public static class Scenes
         fm.PowerTxt = fm.UpdatePanels.Select(p => Label("PowerTxt", p.T())).ToArray();
         fm.OfferButtons = entries.Select((e, i) => Btn("OfferButton", e, false).On(() => ads.RewardedVideoOfferFamily(i)).gameObject).ToArray();
         fm.OffImages = entries.Select(e => Img("OffImage", e, false).gameObject).ToArray();
+        up.BuyPanel = Dialog("BuyPanel", screen);
+        Anim(up.BuyPanel, "PanelPop:0.5");
+        Btn("BuyYesButton", up.BuyPanel.T()).On(up.BuyYes);
+        Btn("BuyNoButton", up.BuyPanel.T()).On(up.BuyNo);
     }
 }
+
+/// <summary>A dialog's full-screen backdrop, as the editor gives it: a press on anything drawn
+/// beneath it lands on the backdrop.</summary>
+public class Backdrop : MonoBehaviour { }

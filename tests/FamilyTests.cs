@@ -7,7 +7,7 @@ public class FamilyTests : GameTest
 
     void OpenFamilyTab()
     {
-        Tap("UpgradeButton");
+        OpenUpgrades();
         Tap("FamilyTab");
     }
 
@@ -64,7 +64,7 @@ public class FamilyTests : GameTest
         Load("GamePlay", ("PowerPoint", 2), ("Sister", 1), ("Family", 1), ("CubPower", 12), ("Cub", 1));
         var sister = Find("Sister").GetComponent<FamilyAI>();
         Assert.Null(Find("Brother"));
-        Tap("UpgradeButton");
+        OpenUpgrades();
         Tap("PowerUpButton");
         Assert.Equal(3, sister.AttackPower);
         Assert.Equal(3, PlayerPrefs.GetInt("SisterPower"));

@@ -12,6 +12,7 @@ public class GameFlowTests : GameTest
         Load("GamePlay", ("Coins", 70));
         Tap("PauseButton");
         Assert.True(Shown("PauseMenu"));
+        Assert.Equal("UpgradeButton is covered", Host.Tap("UpgradeButton"));
         Host.Command("hold 0 -1 2");
         Assert.InRange(Cheetah.transform.position.z, -0.01f, 0);
         Tap("ResumeButton");
@@ -37,6 +38,7 @@ public class GameFlowTests : GameTest
     public void RateItLeadsToTheStorePageOrIsDismissed()
     {
         Load("GamePlay");
+        Tap("UpgradeButton");
         AskForARating();
         Tap("YeahSureButton");
         Tap("NoButton");
@@ -55,13 +57,13 @@ public class GameFlowTests : GameTest
         Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.app", Log.ToString());
     }
 
-    /// <summary>Opens and leaves the upgrade screen until the rate-it dialog comes up.</summary>
+    /// <summary>Leaves and opens the upgrade screen until the rate-it dialog comes up over it.</summary>
     void AskForARating()
     {
         for (int i = 0; i < 20 && !Shown("Rateit1"); i++)
         {
-            Tap("UpgradeButton");
             Tap("BackButton");
+            Tap("UpgradeButton");
         }
         Assert.True(Shown("Rateit1"));
     }
@@ -86,7 +88,7 @@ public class GameFlowTests : GameTest
         Tap("NextButton");
         Assert.False(Shown("TutorialPanel"));
 
-        Tap("UpgradeButton");
+        OpenUpgrades();
         Tap("FamilyTab");
         Tap("BuyButton", 2);
         Assert.Equal(1, PlayerPrefs.GetInt("Brother"));
@@ -121,7 +123,7 @@ public class GameFlowTests : GameTest
     {
         Load("GamePlay", ("Tutorial", 1), ("PowerPoint", 1));
         Hunt("Rabbit");
-        Tap("UpgradeButton");
+        OpenUpgrades();
         Tap("HealthUpButton");
         Tap("BackButton");
         Tap("CoinsVideoButton");

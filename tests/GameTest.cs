@@ -36,6 +36,14 @@ public abstract class GameTest : IDisposable
 
     /// <summary>Presses the shown button as a player would; it must be there to press.</summary>
     protected void Tap(string button, int nth = 1) => Assert.Equal("", Host.Tap(button, nth));
+    /// <summary>Opens the upgrade screen, waits out the ad's Loading panel and turns down a rating.</summary>
+    protected void OpenUpgrades()
+    {
+        Tap("UpgradeButton");
+        if (Shown("Loading")) Wait(5.1f);
+        if (Shown("Rateit1")) { Tap("NotReallyButton"); Tap("SorryNoButton"); }
+    }
+
     protected static void Wait(float seconds) => Engine.RunSeconds(seconds);
     protected static GameObject Find(string name) => GameObject.Find(name);
     protected static bool Shown(string name) => Find(name) != null;

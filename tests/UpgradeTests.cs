@@ -9,8 +9,11 @@ public class UpgradeTests : GameTest
     {
         Load("GamePlay", ("PowerPoint", 3));
         Tap("UpgradeButton");
-        Assert.True(Shown("Loading"));
+        Assert.Equal("HealthUpButton is covered", Host.Tap("HealthUpButton"));
         Assert.Contains("Ad 'video' played to the end", Log.ToString());
+        Wait(5.1f);
+        Tap("NotReallyButton");
+        Tap("SorryNoButton");
         Assert.True(Shown("CheetahStatesPanel"));
         Assert.Equal(("100", "3"), (Text("Healthtxt"), Text("PowerPointtxt")));
         Assert.True(Shown("HealthUpButton"));
@@ -54,7 +57,7 @@ public class UpgradeTests : GameTest
     public void SkinIsBoughtWhenCoinsAndBeefCoverItAndThenUsed()
     {
         Load("GamePlay", ("Coins", 5000), ("Beef", 10));
-        Tap("UpgradeButton");
+        OpenUpgrades();
         Tap("SkinTab");
         Tap("Skin1Button");
         Assert.Equal(("3000", "4"), (Text("SkinCoinstxt"), Text("Skinbeeftxt")));
@@ -65,6 +68,8 @@ public class UpgradeTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("UnlockSkin1"));
 
         Tap("BuySkinButton");
+        Assert.Equal("Skin3Button is covered", Host.Tap("Skin3Button"));
+        Assert.Equal("3000", Text("SkinCoinstxt"));
         Tap("BuyYesButton");
         Assert.Equal((1, 2000, 6), (PlayerPrefs.GetInt("UnlockSkin1"), PlayerPrefs.GetInt("Coins"), PlayerPrefs.GetInt("Beef")));
         Assert.True(Shown("UseButton"));
@@ -78,7 +83,7 @@ public class UpgradeTests : GameTest
     public void SkinPriceGrowsWithItsIndexTakesTheVideoDiscountAndRefusesShortFunds()
     {
         Load("GamePlay", ("Coins", 5000), ("Beef", 7));
-        Tap("UpgradeButton");
+        OpenUpgrades();
         Tap("SkinTab");
         Tap("Skin3Button");
         Assert.Equal(("10000", "8"), (Text("SkinCoinstxt"), Text("Skinbeeftxt")));
