@@ -23,7 +23,7 @@ public class AttackCheetah : MonoBehaviour {
 	}
 
 	void OnTriggerStay (Collider AI) {
-		if (AI.tag == "AI" && transform.root.GetComponent<CheetahController>().Attacking && Attacking && !transform.root.GetComponent<CheetahController>().isDead) {
+		if (AI.tag == "AI" && transform.root.GetComponent<CheetahController>().Attacking && Attacking && !transform.root.GetComponent<CheetahController>().isDead && !AI.GetComponent<AnimalsAI>().isDead) {
 			AI.GetComponent<AnimalsAI>().Damage(transform.root.GetComponent<CheetahController>().AttackPower);
 			Attacking = false;
 		}

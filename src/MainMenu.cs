@@ -76,9 +76,9 @@ public class MainMenu : MonoBehaviour
         if (Setting == 0)
         {
             FindObjectOfType<WaterBase>().waterQuality = WaterQuality.Medium;
-            Ground.detailObjectDistance = 40;
-            Ground.detailObjectDensity = 0.1f;
-            Camera.main.farClipPlane = 400;
+            Ground.detailObjectDistance = 30;
+            Ground.detailObjectDensity = 0.3f;
+            Camera.main.farClipPlane = 350;
             PlayerPrefs.SetInt("Quality", 2);
             GraphicButtons[0].GetComponent<Image>().sprite = GraphicButtonSprite[3];
             GraphicButtons[1].GetComponent<Image>().sprite = GraphicButtonSprite[1];
@@ -87,8 +87,8 @@ public class MainMenu : MonoBehaviour
         else if (Setting == 1)
         {
             FindObjectOfType<WaterBase>().waterQuality = WaterQuality.High;
-            Ground.detailObjectDistance = 80;
-            Ground.detailObjectDensity = 0.1f;
+            Ground.detailObjectDistance = 50;
+            Ground.detailObjectDensity = 0.5f;
             Camera.main.farClipPlane = 500;
             PlayerPrefs.SetInt("Quality", Setting);
             GraphicButtons[0].GetComponent<Image>().sprite = GraphicButtonSprite[0];

@@ -6,6 +6,7 @@ public class PanelAnimationHandler : MonoBehaviour
 {
     void OnEnable()
     {
+        this.GetComponent<Animator>().Update(0);
         AnimatorClipInfo[] CurrentClipInfo = this.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0);
         StartCoroutine(PanelOff(CurrentClipInfo[0].clip.length));
     }

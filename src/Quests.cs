@@ -71,10 +71,11 @@ public class Quests : MonoBehaviour
         }
         this.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0,0);
         this.gameObject.GetComponent<RectTransform>().localScale = new Vector3(0, 0, 0);
+        transform.SetParent(QuestsManager.Instance.QuestsPanel.transform, false);
         PlayerPrefs.SetInt("Quest" + QuestID, 0);
         PlayerPrefs.SetInt("Kill" + QuestID, 0);
         PlayerPrefs.SetInt("Count" + QuestID, 0);
-        if (QuestsManager.Instance.QuestsRoot.transform.childCount == 1)
+        if (QuestsManager.Instance.QuestsRoot.transform.childCount == 0)
             QuestsManager.Instance.NewQuest();
         if (SceneManager.GetActiveScene().name != "Tutorial")
         {  

@@ -306,7 +306,7 @@ public class Special_Quest_Manager : MonoBehaviour
         TalkPanel.SetActive(false);
         TalkButton.SetActive(false);
 
-        Animal.ItemReward.RewardItem.SetActive(true);
+        Animal.ItemReward.RewardItem.SetActive(!Animal.ItemReward.LockType);
 
         PlayerPrefs.SetInt(Animal.ItemReward.gameObject.transform.parent.name, 1);
 

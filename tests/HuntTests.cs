@@ -33,6 +33,15 @@ public class HuntTests : GameTest
         Wait(1);
         Tap("AttackButton");
         Assert.True(Popped("Eat It"));
+
+        // With a live rabbit behind the cheetah the attack goes ahead, but the claw leaves the dead gazelle be.
+        Animal("Rabbit").transform.position = Cheetah.transform.position - 2.5f * Cheetah.transform.forward;
+        Wait(0.1f);
+        int claws = Cheetah.Claw.PlayCount;
+        Tap("AttackButton");
+        Wait(1);
+        Assert.Equal(claws + 1, Cheetah.Claw.PlayCount);
+        Assert.Equal(1, PlayerPrefs.GetInt("Kill" + quest.QuestID));
     }
 
     [Fact]

@@ -7,6 +7,7 @@ using Xunit;
 public class MainMenuTests : GameTest
 {
     static string Sprite(string button) => Find(button).GetComponent<Image>().sprite?.name;
+    static (float, float, float) Detail() => (Get<Terrain>().detailObjectDistance, Get<Terrain>().detailObjectDensity, Camera.main.farClipPlane);
 
     [Fact]
     public void MenuStartRestoresTheSavedQuality()
@@ -30,11 +31,17 @@ public class MainMenuTests : GameTest
         Assert.Equal(500, Camera.main.farClipPlane);
         Assert.Equal(1, QualitySettings.GetQualityLevel());
         Assert.Equal(new[] { "HighOn", "MediumOff", "LowOff" }, new[] { Sprite("HighButton"), Sprite("MediumButton"), Sprite("LowButton") });
+        var chosen = Detail();
+        Load("MainMenu");
+        Assert.Equal(chosen, Detail());
 
         Tap("MediumButton");
         Assert.Equal(2, PlayerPrefs.GetInt("Quality"));
         Assert.Equal(WaterQuality.Medium, Get<WaterBase>().waterQuality);
         Assert.Equal(0, QualitySettings.GetQualityLevel());
+        chosen = Detail();
+        Load("MainMenu");
+        Assert.Equal(chosen, Detail());
 
         Tap("LowButton");
         Assert.Equal(0, PlayerPrefs.GetInt("Quality"));

@@ -46,7 +46,10 @@ public class QuestTests : GameTest
     [Fact]
     public void NewQuestsComeAfterTheTimerOnceTheLastIsClaimed()
     {
-        Load("GamePlay", ("Quest1", 1), ("Count1", 1), ("Kill1", 1), ("FirstTime", 1));
+        Load("GamePlay", ("Quest1", 1), ("Count1", 1), ("Kill1", 1), ("Quest2", 2), ("Count2", 1), ("Kill2", 1), ("FirstTime", 1));
+        Assert.Equal(new[] { "Gazelle", "Rabbit" }, Entries.Select(q => q.AnimalName));
+        Tap("ClaimButton", 2);
+        Wait(1);
         Assert.Equal("Gazelle", Entries.Single().AnimalName);
         Tap("ClaimButton");
         Wait(5);

@@ -50,6 +50,20 @@ public class SpecialTests : GameTest
     }
 
     [Fact]
+    public void ClaimingALockTypeRewardRemovesTheLock()
+    {
+        Load("GamePlay", ("LionCurrentQuest", 1));
+        Find("WingsItem").GetComponent<Special_Quest_Reward>().LockType = true;
+        var rewardLock = Find("Wings").transform.Find("RewardItem").gameObject;
+        rewardLock.SetActive(true);
+        WalkTo(Lion, 2);
+        Tap("TalkButton");
+        Tap("RewardClaimButton");
+        Assert.False(rewardLock.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("Wings"));
+    }
+
+    [Fact]
     public void LionThanksForAnAnimalItDidNotAskFor()
     {
         Load("GamePlay");

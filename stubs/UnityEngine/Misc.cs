@@ -28,6 +28,8 @@ namespace UnityEngine
         public bool GetBool(string name) => values.TryGetValue(name, out var v) && v != 0;
         public void SetFloat(string name, float value) => values[name] = value;
         public void Play(string stateName) => CurrentState = stateName;
+        /// <summary>A played state applies at once here, so there is nothing left to evaluate.</summary>
+        public void Update(float deltaTime) { }
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
