@@ -482,8 +482,11 @@ public class AnimalsAI : MonoBehaviour
 			Activities();
 			Attacking = false;
 			LockOn.SetActive(false);
-			GameManager.Instance.Shop.SetActive(true);
-			GameManager.Instance.SpecialOffer.SetActive(true);
+			if (SceneManager.GetActiveScene().name != "Tutorial")
+			{
+				GameManager.Instance.Shop.SetActive(true);
+				GameManager.Instance.SpecialOffer.SetActive(true);
+			}
 			GameManager.Instance.AnimalHealthBar.gameObject.SetActive(false);
 		}
 		else if (Player.gameObject.tag == "Player" && isDead)

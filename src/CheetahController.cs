@@ -70,6 +70,7 @@ public class CheetahController : MonoBehaviour
     public bool Move = false;
     [HideInInspector]
     public bool PickupAnimal;
+    bool JumpPressed;
 
     //Colors------------->
     public Color StaminaColor;
@@ -131,6 +132,14 @@ public class CheetahController : MonoBehaviour
         AttackTimerRoutine();
         StaminaDrain();
         Sound();
+    }
+
+    private void Update()
+    {
+        if (!JumpPressed)
+        {
+            JumpPressed = CrossPlatformInputManager.GetButtonDown("Jump");
+        }
     }
 
     void RunCheck()
@@ -284,8 +293,9 @@ public class CheetahController : MonoBehaviour
             }
         }
 
-        if (CrossPlatformInputManager.GetButtonDown("Jump"))
+        if (JumpPressed)
         {
+            JumpPressed = false;
             if (Stamina <= 10)
             {
                 //Note: Not Enough Stamina!
@@ -403,7 +413,7 @@ public class CheetahController : MonoBehaviour
         GameManager.Instance.FloatTextInfo("-" + Damage.ToString(), this.transform, DamageColor);
         Healthtxt.text = Health.ToString("f0") + "/" + MaxHealth.ToString("f0");
 
-        if(Health <= 10) // If player when too low in health go to checkpoint.
+        if(Health <= 10 && Health > 0) // If player when too low in health go to checkpoint.
         {
             StartCoroutine(GameManager.Instance.ReSpawnAuto());
             GoogleAnalyticsV4.instance.LogScreen("Cheetah Step Back");
@@ -465,7 +475,8 @@ public class CheetahController : MonoBehaviour
         GameManager.Instance.Eatbutton.GetComponent<Button>().interactable = false;
 
         //Note: Animation Time and extra seconds.
-        StartCoroutine(WhileEatingOrDrinking(anim.GetCurrentAnimatorClipInfo(0).Length + 5));
+        anim.Update(0);
+        StartCoroutine(WhileEatingOrDrinking(anim.GetCurrentAnimatorClipInfo(0)[0].clip.length + 5));
     }
 
     public void FamilyEat()
@@ -477,6 +488,7 @@ public class CheetahController : MonoBehaviour
     public void Pickup()
     {
         anim.Play("PickUp");
+        anim.Update(0);
         AnimatorClipInfo[] clipInfo = anim.GetCurrentAnimatorClipInfo(0);
         StartCoroutine(PickUpEvent(clipInfo[0].clip.length));
     }
@@ -560,7 +572,8 @@ public class CheetahController : MonoBehaviour
 
         GameManager.Instance.DrinkButton.GetComponent<Button>().interactable = false;
 
-        StartCoroutine(WhileEatingOrDrinking(anim.GetCurrentAnimatorClipInfo(0).Length + 2));
+        anim.Update(0);
+        StartCoroutine(WhileEatingOrDrinking(anim.GetCurrentAnimatorClipInfo(0)[0].clip.length + 2));
     }
 
     IEnumerator WhileEatingOrDrinking(float EatingTime)

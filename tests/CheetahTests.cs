@@ -79,6 +79,7 @@ public class CheetahTests : GameTest
 
         Cheetah.Stamina = 10;
         Tap("JumpButton");
+        Wait(0.1f);
         Assert.Equal(10, Cheetah.Stamina);
         Assert.True(Popped("Not Enough Stamina"));
     }

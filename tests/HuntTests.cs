@@ -113,7 +113,7 @@ public class HuntTests : GameTest
         Assert.False(Camera.main.transform.root.GetComponent<AutoCam>().enabled);
         Assert.True(Get<GameManager>().Animate);
         Assert.False(Shown("Controls"));
-        Wait(6.1f);
+        Wait(8.1f);
         Assert.True(Camera.main.transform.root.GetComponent<AutoCam>().enabled);
         Assert.True(Shown("Controls"));
         Assert.True(gazelle.transform.position.y < 0);
@@ -136,6 +136,7 @@ public class HuntTests : GameTest
         Assert.False(Get<GameManager>().DrinkButton.GetComponent<Button>().interactable);
         Wait(3.1f);
         Assert.InRange(Cheetah.Stamina, 60, 61);
+        Wait(2);
         Assert.True(Camera.main.transform.root.GetComponent<AutoCam>().enabled);
         Assert.True(Find("DrinkButton").GetComponent<Button>().interactable);
     }

@@ -18,7 +18,7 @@ public class TutorialTests : GameTest
         WalkTo(Animal("Gazelle").transform, 0.5f);
         Assert.True(Shown("EatButton"));
         Tap("EatButton");
-        Wait(7);
+        Wait(9);
         Assert.Equal("Claim your quest reward.", Text("TutorialHinttxt"));
 
         Tap("ClaimButton");
