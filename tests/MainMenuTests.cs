@@ -9,6 +9,13 @@ public class MainMenuTests : GameTest
     static string Sprite(string button) => Find(button).GetComponent<Image>().sprite?.name;
     static (float, float, float) Detail() => (Get<Terrain>().detailObjectDistance, Get<Terrain>().detailObjectDensity, Camera.main.farClipPlane);
 
+    void RestartRestoresTheChosenDetail()
+    {
+        var chosen = Detail();
+        Load("MainMenu");
+        Assert.Equal(chosen, Detail());
+    }
+
     [Fact]
     public void MenuStartRestoresTheSavedQuality()
     {
@@ -31,17 +38,13 @@ public class MainMenuTests : GameTest
         Assert.Equal(500, Camera.main.farClipPlane);
         Assert.Equal(1, QualitySettings.GetQualityLevel());
         Assert.Equal(new[] { "HighOn", "MediumOff", "LowOff" }, new[] { Sprite("HighButton"), Sprite("MediumButton"), Sprite("LowButton") });
-        var chosen = Detail();
-        Load("MainMenu");
-        Assert.Equal(chosen, Detail());
+        RestartRestoresTheChosenDetail();
 
         Tap("MediumButton");
         Assert.Equal(2, PlayerPrefs.GetInt("Quality"));
         Assert.Equal(WaterQuality.Medium, Get<WaterBase>().waterQuality);
         Assert.Equal(0, QualitySettings.GetQualityLevel());
-        chosen = Detail();
-        Load("MainMenu");
-        Assert.Equal(chosen, Detail());
+        RestartRestoresTheChosenDetail();
 
         Tap("LowButton");
         Assert.Equal(0, PlayerPrefs.GetInt("Quality"));
