@@ -285,13 +285,9 @@ public class CheetahPowerUpManager : MonoBehaviour
             OfferPanel.SetActive(false);
 
             float percent = 80;
-            float hundredPercent = percent * 0.01f;
-            float value = this.SkinCoins * hundredPercent;
-            this.SkinCoins = Mathf.RoundToInt(value);            
-
-            float hundredPercentb = percent * 0.01f;
-            float valuev = this.SkinBeef * hundredPercentb;
-            this.SkinBeef = Mathf.RoundToInt(valuev);
+            float share = percent * 0.01f;
+            this.SkinCoins = Mathf.RoundToInt(this.SkinCoins * share);
+            this.SkinBeef = Mathf.RoundToInt(this.SkinBeef * share);
         }           
         else if (SceneManager.GetActiveScene().name != "Tutorial")
         {

@@ -56,7 +56,7 @@ public class FamilyManager : MonoBehaviour
         for(int i = 0; i < FamilyMemebers; i++)
         {
             // GetInt returns 0 for a missing key, so a member that was never bought stays locked.
-            if ((PlayerPrefs.GetInt(Family[i].name)) == 1)
+            if (PlayerPrefs.GetInt(Family[i].name) == 1)
             {
                 FamilyUnlockCheck[i] = true;
                 Family[i].SetActive(true);
@@ -93,13 +93,11 @@ public class FamilyManager : MonoBehaviour
                     OfferButtons[i].SetActive(false);
                     // 80 times 0.01 gives a 0.8 multiplier: 5000 coins become 4000, and 4 beef
                     // becomes 3.2, which rounds to 3.
-                    float minusPrice = 80;
-                    float newPrice = minusPrice * 0.01f;
+                    float percent = 80;
+                    float share = percent * 0.01f;
 
-                    float coins = (FamilyCoins[i] * newPrice);
-                    FamilyCoins[i] = Mathf.RoundToInt(coins);
-                    float beef = (Familybeef[i] * newPrice);
-                    Familybeef[i] = Mathf.RoundToInt(beef);
+                    FamilyCoins[i] = Mathf.RoundToInt(FamilyCoins[i] * share);
+                    Familybeef[i] = Mathf.RoundToInt(Familybeef[i] * share);
 
                 }
                 else

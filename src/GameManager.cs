@@ -225,7 +225,7 @@ public class GameManager : MonoBehaviour
 
         XpBar.value = Xp;
 
-        XpTxt.SetText("XP : " + ((int)XptoLevelUp - Xp) + " TO LEVEL UP");
+        XpTxt.SetText("XP : " + (XptoLevelUp - Xp) + " TO LEVEL UP");
 
         print("XP " + Xp);
         print("XP to " + XptoLevelUp);
@@ -592,7 +592,6 @@ public class GameManager : MonoBehaviour
 
     public void CoinsAddAndSaveShop(int Coins)
     {
-        int CoinsStart = PlayerPrefs.GetInt("Coins");
         int CoinsEnd = PlayerPrefs.GetInt("Coins") + Coins;
 
         PlayerCoins(Coins);
@@ -641,7 +640,7 @@ public class GameManager : MonoBehaviour
 
                 XpBar.maxValue = XptoLevelUp;
 
-                XpTxt.SetText("XP : " + ((int)XptoLevelUp - Xp) + " TO LEVEL UP");
+                XpTxt.SetText("XP : " + (XptoLevelUp - Xp) + " TO LEVEL UP");
 
                 Glow.Play();
 
@@ -678,7 +677,7 @@ public class GameManager : MonoBehaviour
             {
 
                 XPStart++;
-                XpTxt.text = "XP : " + ((int)XptoLevelUp - XPStart) + " TO LEVEL UP";
+                XpTxt.text = "XP : " + (XptoLevelUp - XPStart) + " TO LEVEL UP";
                 XpBar.value = XPStart;
                 yield return new WaitForSeconds(0.01f);
             }
