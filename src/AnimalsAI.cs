@@ -322,13 +322,13 @@ public class AnimalsAI : MonoBehaviour
 		{
 			Attacking = true;
 
-			int Attcknt = Random.Range(1, 3);
-			if (Attcknt == 1)
+			int AttackNum = Random.Range(1, 3);
+			if (AttackNum == 1)
 			{
 				anim.Play("Attack1");
 
 			}
-			else if (Attcknt == 2)
+			else if (AttackNum == 2)
 			{
 				anim.Play("Attack2");
 

@@ -179,10 +179,10 @@ public class QuestsManager : MonoBehaviour {
 
     public void NewQuest()
     {
-        StartCoroutine(NewQuestZRoutine());
+        StartCoroutine(NewQuestRoutine());
     }
 
-    IEnumerator NewQuestZRoutine()
+    IEnumerator NewQuestRoutine()
     {
         yield return new WaitForSeconds(1);
         NewQuestTimer = true;
